@@ -1,0 +1,20 @@
+/*
+ * Declares nine compass-named anchor positions, listed row by row from northwest to southeast.
+ */
+using EvdaZa.Interface;
+
+namespace ObvoRio.Controls
+{
+    public enum AnchoredPoint
+    {
+        Northwest,
+        North,
+        Northeast,
+        West,
+        Center,
+        East,
+        Southwest,
+        South,
+        Southeast
+    }
+}

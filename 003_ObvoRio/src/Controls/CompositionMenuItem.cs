@@ -1,0 +1,40 @@
+namespace ObvoRio.Controls
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    public class CompositionMenuItem : MenuItem
+    {
+        public CompositionMenuItem()
+        {
+        }
+
+        public static readonly DependencyProperty ContextMenuNameProperty =
+            DependencyProperty.Register(
+            "ContextMenuName",
+            typeof(string),
+            typeof(CompositionMenuItem),
+            new UIPropertyMetadata(ContextMenuNameChanged));
+
+        public string ContextMenuName
+        {
+            get
+            {
+                return (string)this.GetValue(ContextMenuNameProperty);
+            }
+
+            set
+            {
+                this.SetValue(ContextMenuNameProperty, value);
+            }
+        }
+
+        private static void ContextMenuNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+        }
+
+        private void ContextMenuNameChanged(string newValue)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.ComponentModel;
+
+namespace ObvoRio.Controls.OptionTabs
+{
+    public interface IOptionsTab
+    {
+        event EventHandler<PropertyChangedEventArgs> TabPropertyChanged;
+
+        void OnDeactivated();
+    }
+}

@@ -1,0 +1,9 @@
+namespace ObvoRio.Helper
+{
+    public static class DesignerSupport
+    {
+        public static void Initialize()
+        {
+        }
+    }
+}

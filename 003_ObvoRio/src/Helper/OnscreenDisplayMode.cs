@@ -1,0 +1,8 @@
+namespace ObvoRio.Helper
+{
+    public enum OnscreenDisplayMode
+    {
+        Window,
+        AlphaMixer
+    }
+}

@@ -1,0 +1,14 @@
+namespace ObvoRio.Helper
+{    
+	public enum PlaybackStateIconType
+	{
+		Play,
+		Stop,
+		Pause,
+		Forward,
+		Rewind,
+		SlowForward,
+		SlowRewind,
+		UserOperationUnavailable
+	}
+}

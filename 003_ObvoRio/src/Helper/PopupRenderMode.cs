@@ -1,0 +1,11 @@
+using EvdaZa.Helper;
+
+namespace ObvoRio.Helper
+{
+    public enum PopupRenderMode
+    {
+        Hardware,
+        Software,
+        Default
+    }
+}

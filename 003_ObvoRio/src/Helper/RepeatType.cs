@@ -1,0 +1,10 @@
+namespace ObvoRio.Helper
+{
+    public enum RepeatType
+    {
+        Off,
+        AB,
+        Chapter,
+        Title
+    }
+}

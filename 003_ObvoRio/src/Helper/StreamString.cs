@@ -1,0 +1,69 @@
+using EvdaZa.Helper;
+using System;
+using System.IO;
+using System.Text;
+
+namespace ObvoRio.Helper
+{
+    public class StreamString
+    {
+        public const string pipeName = "4fafc8f3-1701-4edc-be7b-7af0f942b248";
+
+        private Stream ioStream;
+        private UnicodeEncoding streamEncoding;
+
+        public StreamString(Stream ioStream)
+        {
+            this.ioStream = ioStream;
+            streamEncoding = new UnicodeEncoding();
+        }
+
+        public string ReadString()
+        {
+            try
+            {
+                int len = 0;
+                len = ioStream.ReadByte() * 256;
+                len += ioStream.ReadByte();
+                if (len > 0)
+                {
+                    var inBuffer = new byte[len];
+                    ioStream.Read(inBuffer, 0, len);
+                    return streamEncoding.GetString(inBuffer);
+                }
+                else
+                {
+                    return "";
+                }
+            }
+            catch (Exception ex)
+            {
+                MHStackTrace.Instance.Trace(ex);
+                return "";
+            }
+        }
+
+        public int WriteString(string outString)
+        {
+            try
+            {
+                byte[] outBuffer = streamEncoding.GetBytes(outString);
+                int len = outBuffer.Length;
+                if (len > UInt16.MaxValue)
+                {
+                    len = (int)UInt16.MaxValue;
+                }
+                ioStream.WriteByte((byte)(len / 256));
+                ioStream.WriteByte((byte)(len & 255));
+                ioStream.Write(outBuffer, 0, len);
+                ioStream.Flush();
+                return outBuffer.Length + 2;
+            }
+            catch (Exception ex)
+            {
+                MHStackTrace.Instance.Trace(ex);
+                return 0;
+            }
+        }
+    }
+}

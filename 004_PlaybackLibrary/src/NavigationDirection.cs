@@ -1,0 +1,10 @@
+namespace PlaybackLibrary
+{
+    enum NavigationDirection
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,14 @@
+namespace EvdaZa
+{
+    public enum TargetType
+    {
+        None,
+        Simple,
+        Scrollable,
+        ShowPosition,
+        ShowContent,
+        ShowHover,
+        Explicit,
+        External,
+    }
+}
