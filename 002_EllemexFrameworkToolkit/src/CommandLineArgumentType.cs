@@ -1,0 +1,8 @@
+namespace Ellemex.Framework.Toolkit
+{
+    public enum CommandLineArgumentType
+    {
+        Flag,
+        Property
+    }
+}

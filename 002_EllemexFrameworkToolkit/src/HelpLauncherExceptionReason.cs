@@ -1,0 +1,7 @@
+namespace Ellemex.Framework.Toolkit
+{
+    public enum HelpLauncherExceptionReason
+    {
+        Unknown = 0
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ellemex.Framework.Toolkit
+{
+    public interface IEllemexWpfInitializer
+    {
+        void MergeGlobalDictionaries();
+
+        void OnStartup();
+
+        void OnExit();
+    }
+}

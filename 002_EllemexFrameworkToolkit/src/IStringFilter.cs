@@ -1,0 +1,9 @@
+namespace Ellemex.Framework.Toolkit
+{
+    public interface IStringFilter
+    {
+        bool Allow(string candidate);
+
+        IStringFilter Clone();
+    }
+}
