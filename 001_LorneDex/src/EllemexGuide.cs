@@ -124,7 +124,7 @@ namespace LorneDex
 
         public void SelectBack(OperationLevel level, int value)
         {
-            string sValue = value.ToString("X2");
+            string sValue = value.ToString(level == OperationLevel.ErrorValue ? "X4" : "X2");
 
             switch (level)
             {
@@ -233,6 +233,7 @@ namespace LorneDex
                     {
                         success = true;
                     }
+                    httpResponse.Close();
                     break;
                 }
                 catch (TimeoutException e)
