@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace EvdaZa.Extensions
@@ -10,6 +11,11 @@ namespace EvdaZa.Extensions
 		public static bool IsNullOrEmpty(this IEnumerable self)
 		{
 			return (null == self) || (self.OfType<Object>().Count() == 0);
+		}
+
+		public static bool IsNullOrEmpty<T>(this ICollection<T> self)
+		{
+			return (null == self) || (self.Count == 0);
 		}
 		#endregion IsNullOrEmpty
 

@@ -24,7 +24,7 @@ namespace EvdaZa.Helper
 
         static PowerManagement()
         {
-            Library.Diagnostics.Trace.SetMark(typeof(PowerManagement).FullName + " (.cctor)");
+            EvdaZa.Diagnostics.Trace.SetMark(typeof(PowerManagement).FullName + " (.cctor)");
 
             // register wndproc hooks on the main UI thread
             application = Application.Current;
