@@ -7,7 +7,6 @@ using Ellemex.Framework.Policy;
 using Ellemex.Framework.Toolkit;
 using Ellemex.Framework.Wpf;
 using EvdaZa;
-using EvdaZa.Configuration;
 using EvdaZa.Helper;
 using EvdaZa.Extensions;
 using Ellemex.License;

@@ -1,10 +1,7 @@
 using EvdaZa;
-using EvdaZa.Configuration;
 using EvdaZa.Diagnostics;
 using EvdaZa.Extensions;
 using EvdaZa.Helper;
-using EvdaZa.Pipe;
-using EvdaZa.Threading;
 using Ellemex.License;
 using NMCoFoundation.Interop;
 using NMPlaybackComponent.Interop;

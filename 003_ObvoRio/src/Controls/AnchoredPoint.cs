@@ -1,7 +1,6 @@
 /*
  * Declares nine compass-named anchor positions, listed row by row from northwest to southeast.
  */
-using EvdaZa.Interface;
 
 namespace ObvoRio.Controls
 {

@@ -1,6 +1,5 @@
 using EvdaZa.Helper;
 using ObvoRio.Playback;
-using EnumExtensions=EvdaZa.Helper.EnumExtensions;
 
 namespace ObvoRio.Helper
 {

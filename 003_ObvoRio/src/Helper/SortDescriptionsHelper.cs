@@ -4,7 +4,6 @@
  */
 using System.Windows;
 using System.ComponentModel;
-using EvdaZa.Utility;
 using System.Windows.Data;
 
 namespace ObvoRio.Helper

@@ -15,7 +15,6 @@ using System.IO;
 using ObvoRio.Dialogs;
 using EvdaZa;
 using EvdaZa.Helper;
-using EvdaZa.Utility;
 using ObvoRio.Views;
 using ObvoRio.Extensions;
 using ObvoRio.Models;

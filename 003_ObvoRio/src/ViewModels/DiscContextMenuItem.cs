@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using EvdaZa;
 using EvdaZa.Helper;
-using EvdaZa.Utility;
 using ObvoRio.Models;
 
 namespace ObvoRio.ViewModels

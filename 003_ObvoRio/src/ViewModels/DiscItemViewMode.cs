@@ -1,6 +1,5 @@
 using Ellemex.Core.Interfaces;
 using Ellemex.Framework.Wpf;
-using EvdaZa.Interfaces;
 using System.Windows;
 
 namespace ObvoRio.ViewModels

@@ -27,6 +27,10 @@ namespace EvdaZa.Helper
         /// <summary>
         /// All modes of defense
         /// </summary>
-        All = 0x07
+        All = 0x07,
+        // The names part 003 reads
+        DontSleep = PreventSystemSleep,
+        MonitorDontTurnOff = PreventScreenSleep,
+        DontDimBacklight = PreventScreensaver
     }
 }

@@ -44,6 +44,22 @@ namespace ObvoRio.Playback
         /// <summary>
         /// The MediaPlayer is in Terminating state
         /// </summary>
-        Terminate
+        Terminate,
+
+        // The names parts 003 and 004 read; an existing member of the same meaning gives the value.
+        Stopped = Stop,
+        Playing = Play,
+        Paused = Pause,
+        Undefined = Unknown,
+        NOT_USED = Irrelevant,
+        Terminated = Terminate,
+        Pausing,
+        Loading,
+        NoMedia,
+        Ready,
+        Buffering,
+        Ended,
+        WindowClosed,
+        NOT_READY
     }
 }
