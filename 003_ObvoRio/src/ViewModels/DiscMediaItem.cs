@@ -165,7 +165,7 @@ namespace ObvoRio.ViewModels
         {
             get
             {
-                return MediaLibrary.ImageProvider.DefaultThumbnail;
+                return Ellemex.MediaLibrary.ImageProvider.DefaultThumbnail;
             }
         }
 
@@ -212,6 +212,10 @@ namespace ObvoRio.ViewModels
         public string Extension {get { return null; } }
 
         public int PostProcessingRotation { get { return 0; } }
+
+        public void SetPostProcessingRotation(int value)
+        {
+        }
 
         public void SetIsMarked(bool value)
         {
