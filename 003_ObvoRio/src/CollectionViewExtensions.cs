@@ -51,7 +51,7 @@ namespace ObvoRio
         /// </summary>
         /// <param name="enumType">The type of the enum.</param>
         /// <returns></returns>
-        public static ICollectionView CreateViewFromEnum(Type enumType)
+        public static ICollectionView CreateViewFromEnum(this Type enumType)
         {
             if (enumType == null)
             {

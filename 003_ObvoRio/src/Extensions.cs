@@ -6,7 +6,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using System.Windows;
 
-namespace ObvoRio
+namespace ObvoRio.Extensions
 {
     static internal class Extensions
     {

@@ -119,7 +119,7 @@ namespace ObvoRio.Dialogs
 
 			if (func != null)
 			{
-				Library.Helper.SimpleTaskThreadPool.QueueUserWorkItem(() =>
+				EvdaZa.Helper.SimpleTaskThreadPool.QueueUserWorkItem(() =>
 				{
 					if (autoClose)
 					{
@@ -151,7 +151,7 @@ namespace ObvoRio.Dialogs
         {
             if (busyDialog == null)
             {
-                busyDialog = new BusyDialog() { Owner = Library.Extensions.ApplicationExtensions.FindActiveWindow(Application.Current) };
+                busyDialog = new BusyDialog() { Owner = EvdaZa.Extensions.ApplicationExtensions.FindActiveWindow(Application.Current) };
                 busyDialog.ShowDialog();
             }
         }

@@ -6,7 +6,7 @@ using System.Windows;
 using ObvoRio.ViewModels;
 using EvdaZa.Helper;
 using PlaybackLibrary;
-using AudioOutputMode = ObvoRio.Options.AudioOutputMode;
+using AudioOutputMode = ObvoRio.Helper.AudioOutputMode;
 
 namespace ObvoRio.Helper
 {
@@ -193,19 +193,19 @@ namespace ObvoRio.Helper
         /// <summary>
         /// OptionAudioSetting 在 UI 层根据操作系统OS设置 以及实际连接的设备 对AudioOutputMode做了自己的定义，这个函数的作用将该定义转换为 PlayerLib标准的AudioOutputMode设置
         /// </summary>        
-        public static PlaybackLibrary.AudioOutputMode OptionAudioSettingToDiscPlayerSetting(Options.AudioOutputMode audioMode)
+        public static PlaybackLibrary.AudioOutputMode OptionAudioSettingToDiscPlayerSetting(AudioOutputMode audioMode)
         {
             switch (audioMode)
             {
-                case Options.AudioOutputMode.UseWindowsAudioSettings:
+                case AudioOutputMode.UseWindowsAudioSettings:
                     return PlaybackLibrary.AudioOutputMode.AUTO;
-                case Options.AudioOutputMode.Stereo:
+                case AudioOutputMode.Stereo:
                     return PlaybackLibrary.AudioOutputMode.STEREO;
-                case Options.AudioOutputMode.Surround51:
+                case AudioOutputMode.Surround51:
                     return PlaybackLibrary.AudioOutputMode.SURROUND51;
-                case Options.AudioOutputMode.Surround71:
+                case AudioOutputMode.Surround71:
                     return PlaybackLibrary.AudioOutputMode.SURROUND71;
-                case Options.AudioOutputMode.SPDIF:
+                case AudioOutputMode.SPDIF:
                     return PlaybackLibrary.AudioOutputMode.SPDIF;
                 default:
                     return PlaybackLibrary.AudioOutputMode.AUTO;

@@ -15,7 +15,7 @@ namespace EvdaZa.Helper
         /// <returns>
         /// Returns <c>true</c> when an attribute was assigned to the enum item; otherwise, <c>false</c>.
         /// </returns>
-        public static bool TryGetAttribute<T>(object value, out T attribute) where T : class
+        public static bool TryGetAttribute<T>(this object value, out T attribute) where T : class
         {
             attribute = null;
 

@@ -14,6 +14,7 @@ using ObvoRio.ViewModels;
 using Ellemex.Framework.Wpf;
 using EvdaZa.Helper;
 using PlaybackLibrary;
+using AudioOutputMode = ObvoRio.Helper.AudioOutputMode;
 using System;
 using System.ComponentModel;
 using System.IO;
