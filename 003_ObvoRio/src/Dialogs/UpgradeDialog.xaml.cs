@@ -43,17 +43,16 @@ namespace ObvoRio.Dialogs
 
 		private void skip_Click(object sender, RoutedEventArgs e)
 		{
-			this.Close();
+			this.DialogResult = false;
 
 			if (mandatory)
 				Application.Current.Shutdown();
 		}
 
+		// The owner launches the updater and shuts down when ShowDialog returns true.
 		private void upgrade_Click(object sender, RoutedEventArgs e)
 		{
-			this.Close();
-			ObvoRioHelper.LaunchEllemexStart(@"""--ns-arguments={'type':'open', 'page':'update','appid':'" + (int)applicationId + @"'}""");
-			Application.Current.Shutdown();
+			this.DialogResult = true;
 		}
 
 		private void TitleBar_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)

@@ -998,12 +998,51 @@ namespace ObvoRio.ViewModels
             }
         }
 
+        /// <summary>
+        /// Shows the trial mask over the player window (the full-screen window while full screen)
+        /// unless the user owns a subscription. The mask shows or hides itself by the store state;
+        /// until the store has initialized, Instance_initialized decides. Once the trial has
+        /// expired the mask is forced visible, unless playback has already started.
+        /// </summary>
         public void DisplayMaskWindow(bool playbackStarted)
         {
+            if (StoreLicenseHelper.Instance.UserOwnsSubscription)
+            {
+                return;
+            }
+
+            if (maskWindow == null)
+            {
+                maskWindow = new MaskWindow(true);
+                maskWindow.Owner = IsFullScreen && FullScreenWindow != null ? FullScreenWindow : Application.Current.MainWindow;
+                maskWindow.Show();
+            }
+
+            if (!StoreLicenseHelper.Instance.IsInitialized)
+            {
+                StoreLicenseHelper.Instance.initialized -= Instance_initialized;
+                StoreLicenseHelper.Instance.initialized += Instance_initialized;
+            }
+            else if (StoreLicenseHelper.Instance.IsTrialExpired && !playbackStarted)
+            {
+                maskWindow.UpdateVisibility(true);
+            }
         }
 
+        /// <summary>
+        /// Shows the promotion of other apps over the paused player while the promotion setting
+        /// allows it; needUpdate picks the next app to promote.
+        /// </summary>
         public void DisplayPromotionMaskWindow(bool needUpdate)
         {
+            if (!Settings.Default.ShowPromotion || promotionMaskWindow != null)
+            {
+                return;
+            }
+
+            promotionMaskWindow = new PromotionMaskWindow(needUpdate);
+            promotionMaskWindow.Owner = IsFullScreen && FullScreenWindow != null ? FullScreenWindow : Application.Current.MainWindow;
+            promotionMaskWindow.Show();
         }
 
         private void PowerManagement_SystemSuspending(object sender, EventArgs e)

@@ -103,6 +103,10 @@ namespace ObvoRio.Views
                 Application.Current.MainWindow != null)
             {
                 Application.Current.MainWindow.MouseLeave -= MainWindow_MouseLeave;
+                Application.Current.MainWindow.PreviewMouseDown -= MainWindow_PreviewMouseDown;
+                Application.Current.MainWindow.PreviewMouseUp -= MainWindow_PreviewMouseUp;
+                Application.Current.MainWindow.PreviewKeyDown -= MainWindow_PreviewKeyDown;
+                Application.Current.MainWindow.PreviewKeyUp -= MainWindow_PreviewKeyUp;
             }
 
             CloseBackWindow();
@@ -129,6 +133,10 @@ namespace ObvoRio.Views
             OpenWindow();
 
             Application.Current.MainWindow.MouseLeave += MainWindow_MouseLeave;
+            Application.Current.MainWindow.PreviewMouseDown += MainWindow_PreviewMouseDown;
+            Application.Current.MainWindow.PreviewMouseUp += MainWindow_PreviewMouseUp;
+            Application.Current.MainWindow.PreviewKeyDown += MainWindow_PreviewKeyDown;
+            Application.Current.MainWindow.PreviewKeyUp += MainWindow_PreviewKeyUp;
         }
         
         public void CloseBackWindow()

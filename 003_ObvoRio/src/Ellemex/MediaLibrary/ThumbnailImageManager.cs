@@ -112,6 +112,8 @@ namespace Ellemex.MediaLibrary
                             stream.DetachOriginal();
                         }
 
+                        // The export leaves the stream at its end; its readers start at the current position.
+                        resultStream.Position = 0;
                         return resultStream;
                     }
                 }
