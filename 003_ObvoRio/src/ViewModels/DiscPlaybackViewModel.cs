@@ -2199,7 +2199,7 @@ namespace ObvoRio.ViewModels
 
         public bool IsDefaultDigitalAudioSetting(ObvoRio.Helper.AudioOutputMode audioMode)
         {
-            if (audioMode == ObvoRio.Helper.AudioOutputMode.ActiveSetting)
+            if (audioMode == ObvoRio.Helper.AudioOutputMode.UseWindowsAudioSettings)
             {
                 return playbackController.IsDefaultDigitalAudioSetting();
             }
