@@ -20,5 +20,15 @@ namespace ObvoRio.Helper
 
         BDROM = 19,
         HDDVD = 20,
+
+        // Names read by ApplicationTypeExtensions: the disc formats above under other names
+        // (the two DVD versions taken as the DVD-VR formats), and two radio sources that are not discs.
+        VideoDVD1 = DVD_Video,
+        VideoDVD1v2 = DVD_Dash_VR,
+        VideoDVD3 = DVD_Plus_VR,
+        Blu_ray = BDROM,
+        VideoCD = VCD,
+        SHOUTcast_Radio = 21,
+        Internet_Radio_Station = 22,
     }
 }

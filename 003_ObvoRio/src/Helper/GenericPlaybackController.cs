@@ -220,7 +220,7 @@ namespace ObvoRio.Helper
 
         private void InitializePlayer()
         {
-            if (mediaPlayer != null)
+            if (this.mediaPlayer != null)
             {
                 // The internal media player is already created - exit immediately!
                 return;

@@ -47,8 +47,6 @@ namespace ObvoRio.Helper
         {
         }
 
-        public PlaylistRepeatMode RepeatMode { get; set; }
-
         protected override IEnumerable<double> SpeedCycle
         {
             get

@@ -248,7 +248,7 @@ namespace ObvoRio.Playback
                     break;
                 }
             }
-            return isNotSupportAudioCodec;
+            return !isNotSupportAudioCodec;
         }
         private void threadDispatcher_ShutdownFinished(object sender, EventArgs e)
         {
