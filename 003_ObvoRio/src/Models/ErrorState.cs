@@ -1,14 +1,14 @@
+/*
+ * Why a media item could not be played, as the playback controller records it on the item.
+ */
 namespace ObvoRio.Models
 {
-    /// <summary>
-    /// Why the last attempt to play a media item failed.
-    /// </summary>
     public enum ErrorState
     {
         NoError,
         AccessDenied,
         FileNotFound,
         FileCorrupt,
-        FileLocked
+        FileLocked,
     }
 }
