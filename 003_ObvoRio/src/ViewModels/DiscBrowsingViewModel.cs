@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Collections.Generic;
 using System.Windows.Data;
 using System.Linq;
-using SolutionExplorerCLI.Abstractions;
 using SolutionExplorerCLI;
 using ObvoRio.Helper;
 using System.IO;

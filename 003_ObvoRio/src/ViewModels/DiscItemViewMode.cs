@@ -1,4 +1,3 @@
-using Ellemex.Core.Interfaces;
 using Ellemex.Framework.Wpf;
 using System.Windows;
 

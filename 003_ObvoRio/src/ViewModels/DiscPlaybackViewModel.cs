@@ -27,7 +27,6 @@ using MelmeVel;
 using System.IO;
 using System.Globalization;
 using Ellemex.DVDPlayerManager;
-using AdvrCntrProxy;
 using System.Windows.Controls;
 using ObvoRio.Playback;
 using ObvoRio.Resources;

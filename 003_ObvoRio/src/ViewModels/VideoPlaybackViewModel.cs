@@ -3,14 +3,8 @@ using System.ComponentModel.Composition;
 using System.Runtime.Versioning;
 using System.Windows;
 using System.Windows.Forms;
-using ObvoRio.Configurations;
-using ObvoRio.Languages;
 using ObvoRio.Models;
-using ObvoRio.Modules;
-using ObvoRio.Utilities;
-using ObvoRio.ViewModels.CustomLayout;
 using ObvoRio.Views;
-using Ellemex.Foundation.UI;
 
 namespace ObvoRio.ViewModels
 {

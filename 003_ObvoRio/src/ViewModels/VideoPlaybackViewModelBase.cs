@@ -22,7 +22,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
-using TaskbarCtrl;
 using Ellemex.Framework.Wpf;
 using DVDPlayerSetting = ObvoRio.Properties.Settings;
 

@@ -10,7 +10,6 @@ using System.Linq;
 using ObvoRio.Helper;
 using ObvoRio.ViewModels;
 using System.Threading.Tasks;
-using Windows.System;
 using Ellemex.MediaLibrary;
 using ObvoRio.Properties;
 

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Ellemex.DVDPlayerManager;
 using ObvoRio.Helper;
 using Ellemex.DVDPlayerManager.Helper;
-using ObvoRio.PlaybackControl;
 using ObvoRio.ViewModels;
 using EvdaZa.Diagnostics;
 
