@@ -627,7 +627,7 @@ namespace ObvoRio.Helper
 
         private void InitializePlayer()
         {
-            AudioOutputMode defaultAudioMode = DiscViewModelHelper.OptionAudioSettingToDiscPlayerSetting(Settings.Default.AudioOutputMode);
+            PlaybackLibrary.AudioOutputMode defaultAudioMode = DiscViewModelHelper.OptionAudioSettingToDiscPlayerSetting(Settings.Default.AudioOutputMode);
             mediaPlayer = new DiscPlayer(RenderingTargetType.RenderDisc)
             {
                 DefaultRenderingMode = PlayerExtensions.ToPlatformString(DefaultRenderingMode),
@@ -2283,7 +2283,7 @@ namespace ObvoRio.Helper
         /// Sets the AudioOutputMode.
         /// </summary>
         /// <param name="audioMode">the AudioOutputMode.</param>
-        public void SetAudioOutputMode(AudioOutputMode audioMode)
+        public void SetAudioOutputMode(PlaybackLibrary.AudioOutputMode audioMode)
         {
             (MediaPlayer as PlaybackBuilder).SetAudioOutputMode(audioMode);
         }

@@ -55,8 +55,8 @@ namespace ObvoRio.Helper
             {
                 if (this.autoToolTip == null)
                 {
-                    FieldInfo field = typeof(Slider).GetField("_autoToolTip", BindingFlags.Instance | BindingFlags.NonPublic);
-                    this.autoToolTip = field.GetValue(this) as ToolTip;
+                    FieldInfo @field = typeof(Slider).GetField("_autoToolTip", BindingFlags.Instance | BindingFlags.NonPublic);
+                    this.autoToolTip = @field.GetValue(this) as ToolTip;
                 }
                 return this.autoToolTip;
             }
