@@ -3,10 +3,12 @@ using ObvoRio.Helper;
 using ObvoRio.Resources;
 using EvdaZa.Helper;
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
+using Windows.Services.Store;
 
 namespace ObvoRio.Helper
 {
@@ -123,12 +125,61 @@ namespace ObvoRio.Helper
 
         System.Windows.Threading.DispatcherTimer timer;
 
-        private void Init()
-        {            
+        private StoreContext context;
+
+        /// <summary>
+        /// Seconds the store may take to answer before the local trial dates are used.
+        /// </summary>
+        const int STORE_TIMEOUT_SECONDS = 10;
+
+        /// <summary>
+        /// Asks the store for the licence and the subscription info; the timer falls back to the
+        /// local trial dates when the store does not answer in time.
+        /// </summary>
+        private async void Init()
+        {
+            context = StoreContext.GetDefault();
+
+            if (Application.Current != null)
+            {
+                timer = new DispatcherTimer(DispatcherPriority.Normal, Application.Current.Dispatcher) { Interval = TimeSpan.FromSeconds(STORE_TIMEOUT_SECONDS) };
+                timer.Tick += Timer_Tick;
+                timer.Start();
+            }
+
+            try
+            {
+                await CheckLicense();
+                await GetAppInfo();
+            }
+            catch (Exception ex)
+            {
+                MHStackTrace.Instance.Trace(ex);
+            }
+
+            if (timer != null)
+            {
+                timer.Stop();
+                timer = null;
+            }
+
+            if (!IsInitialized)
+            {
+                IsInitialized = true;
+                if (initialized != null)
+                {
+                    initialized(this, EventArgs.Empty);
+                }
+            }
         }
 
+        /// <summary>
+        /// Starts the store check: the licence (then _storeLicenseChecked), the subscription info
+        /// (then _getSubscriptionInfoDone) and at last initialized.
+        /// </summary>
         public void CheckStoreLicense()
-        {  
+        {
+            Init();
         }
 
         private void Timer_Tick(object sender, EventArgs e)
@@ -212,18 +263,90 @@ namespace ObvoRio.Helper
             }));
         }
 
+        /// <summary>
+        /// Reads the application's licence: whether it is valid, whether a subscription add-on is
+        /// owned, and, for a trial without subscription, whether the trial days are over.
+        /// </summary>
         private async System.Threading.Tasks.Task CheckLicense()
         {
-            
+            StoreAppLicense license = await context.GetAppLicenseAsync();
+
+            IsStoreLicenseValid = license.IsActive;
+            UserOwnsSubscription = license.AddOnLicenses.Values.Any(addOn => addOn.IsActive &&
+                (addOn.SkuStoreId.StartsWith(_subscriptionStoreId, StringComparison.Ordinal) ||
+                 addOn.SkuStoreId.StartsWith(_oldSubscriptionStoreId, StringComparison.Ordinal)));
+
+            // IsExpired also sets the expiration dates and the 7-day free period from the install date.
+            bool expired = IsExpired();
+            IsTrialExpired = license.IsTrial && !UserOwnsSubscription && expired;
+            MHStackTrace.Instance.TraceMessage(string.Format("Store licence: valid={0}, trial={1}, subscription={2}, trial expired={3}",
+                IsStoreLicenseValid, license.IsTrial, UserOwnsSubscription, IsTrialExpired));
+
+            if (_storeLicenseChecked != null)
+            {
+                _storeLicenseChecked(this, EventArgs.Empty);
+            }
         }
 
+        /// <summary>
+        /// Asks the store for the subscription; ownership is read again from the licence afterwards.
+        /// </summary>
         public async void PurchaseFullLicense()
-        {     
+        {
+            try
+            {
+                if (context == null)
+                {
+                    context = StoreContext.GetDefault();
+                }
+
+                StorePurchaseResult result = await context.RequestPurchaseAsync(_subscriptionStoreId);
+                MHStackTrace.Instance.TraceMessage("Purchase: " + result.Status);
+                if (result.Status == StorePurchaseStatus.Succeeded || result.Status == StorePurchaseStatus.AlreadyPurchased)
+                {
+                    await CheckLicense();
+                }
+            }
+            catch (Exception ex)
+            {
+                MHStackTrace.Instance.Trace(ex);
+            }
+
+            if (_purchaseDone != null)
+            {
+                _purchaseDone(this, EventArgs.Empty);
+            }
         }
 
+        /// <summary>
+        /// Reads the subscription's price from the store; it stays empty when the store cannot be reached.
+        /// </summary>
         public async System.Threading.Tasks.Task GetAppInfo()
         {
-            
+            if (context == null)
+            {
+                context = StoreContext.GetDefault();
+            }
+
+            StoreProductQueryResult result = await context.GetAssociatedStoreProductsAsync(new[] { "Durable", "Subscription" });
+            if (result.ExtendedError != null)
+            {
+                MHStackTrace.Instance.TraceMessage("Store products: " + result.ExtendedError.Message);
+            }
+            else
+            {
+                StoreProduct subscription = result.Products.Values.FirstOrDefault(product => product.StoreId == _subscriptionStoreId);
+                if (subscription != null && subscription.Price != null)
+                {
+                    Price = subscription.Price.FormattedPrice;
+                }
+            }
+
+            IsGetSubscriptionInfoDone = true;
+            if (_getSubscriptionInfoDone != null)
+            {
+                _getSubscriptionInfoDone(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>
