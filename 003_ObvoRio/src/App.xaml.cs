@@ -1,8 +1,6 @@
 using Ellemex;
 using ObvoRio.Helper;
 using Ellemex.DVDPlayerManager;
-using Ellemex.Framework.ComponentModel;
-using Ellemex.Framework.ComponentModel.Composition;
 using Ellemex.Framework.Policy;
 using Ellemex.Framework.Toolkit;
 using Ellemex.Framework.Wpf;
@@ -30,7 +28,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using System.Security;
 using UserConfigValidation;
-using Ellemex.DVDPlayerManager.TaskHelper;
 
 namespace ObvoRio
 {

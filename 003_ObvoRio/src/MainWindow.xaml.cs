@@ -20,16 +20,13 @@ using Ellemex.License;
 using EvdaZa;
 using EvdaZa.Helper;
 using Ellemex.Framework.Wpf;
-using Ellemex.Framework.Wpf.UI;
 using ObvoRio.Models;
 using ObvoRio.Dialogs;
 using ObvoRio.Helper;
 using ObvoRio.ViewModels;
 using ObvoRio.Views;
 using ObvoRio.Controls;
-using ObvoRio.Views.HomeMenu;
 using ObvoRio.Properties;
-using ObvoRio.Services;
 using Ellemex.DVDPlayerManager;
 
 using Res = ObvoRio.Resources.Strings;
@@ -38,7 +35,6 @@ using Rectangle = System.Drawing.Rectangle;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Globalization;
-using tsdUtilityNetLib;
 using Microsoft.Win32;
 
 namespace ObvoRio

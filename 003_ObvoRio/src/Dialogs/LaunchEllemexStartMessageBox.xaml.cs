@@ -7,7 +7,6 @@ using ObvoRio.Helper;
 using ObvoRio.Controls;
 using ObvoRio.Resources;
 using ObvoRio.Properties;
-using Ellemex.Wpf.UtilityServices;
 using EvdaZa;
 using ObvoRio;
 

@@ -4,7 +4,6 @@ using System.Windows.Media.Animation;
 using ObvoRio.ViewModels;
 using ObvoRio.Helper;
 using ObvoRio.Resources;
-using Ellemex.Wpf.UtilityServices;
 using EvdaZa;
 using System.Windows.Controls;
 

@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using ObvoRio.ViewModels;
 using ObvoRio.Helper;
 using ObvoRio.Resources;
-using Ellemex.Wpf.UtilityServices;
 using EvdaZa;
 using Ellemex.License;
 using ObvoRio.Properties;

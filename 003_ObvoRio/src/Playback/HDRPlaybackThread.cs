@@ -4,7 +4,6 @@ using Ellemex.Framework.Wpf;
 using EvdaZa;
 using EvdaZa.Extensions;
 using EvdaZa.Helper;
-using NeAdvrCntrExternalLib;
 using NeMF;
 using System;
 using System.Collections.Generic;
