@@ -252,8 +252,8 @@ namespace Ellemex.DVDPlayerManager
                     string catalogFileName = folderName + @"\image.catalog";
                     string catalogDataFileName = folderName + @"\image.thum";
 
-                    stream = new FileStream(catalogDataFileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-                    catalogStream = new FileStream(catalogFileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+                    stream = new FileStream(catalogDataFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                    catalogStream = new FileStream(catalogFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 
                     using (new AutoReadLock(rwlock))
                         ReadCatalogFile();

@@ -79,7 +79,7 @@ namespace Ellemex.MediaLibrary
             if (operation != null)
             {
                 image.OperationList.AddOperation(operation);
-                Marshal.ReleaseComObject(operation);
+                if (Marshal.IsComObject(operation)) Marshal.ReleaseComObject(operation);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Ellemex.MediaLibrary
                       targetSize,
                       stream);
 
-                if (operation != null)
+                if (operation != null && Marshal.IsComObject(operation))
                 {
                     Marshal.ReleaseComObject(operation);
                 }
@@ -132,7 +132,7 @@ namespace Ellemex.MediaLibrary
                                              ImageProcess_PixelFormat.BGRA,
                                              targetSize);
 
-            if (operation != null)
+            if (operation != null && Marshal.IsComObject(operation))
             {
                 Marshal.ReleaseComObject(operation);
             }

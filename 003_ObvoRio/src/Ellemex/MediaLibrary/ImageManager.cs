@@ -622,7 +622,7 @@ namespace Ellemex.MediaLibrary
             {
                 if (imageManager != null)
                 {
-                    Marshal.FinalReleaseComObject(imageManager);
+                    if (Marshal.IsComObject(imageManager)) Marshal.FinalReleaseComObject(imageManager);
                     imageManager = null;
                 }
             }

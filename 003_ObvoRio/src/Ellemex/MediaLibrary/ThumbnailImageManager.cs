@@ -41,7 +41,7 @@ namespace Ellemex.MediaLibrary
                 if (thumbnail != null)
                 {
                     var result = new ImageData(thumbnail);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(thumbnail);
+                    if (Marshal.IsComObject(thumbnail)) Marshal.ReleaseComObject(thumbnail);
 
                     return result;
                 }
@@ -123,12 +123,12 @@ namespace Ellemex.MediaLibrary
                 }
                 finally
                 {
-                    if (opList != null)
+                    if (opList != null && Marshal.IsComObject(opList))
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(opList);
                     }
 
-                    if (mgr != null)
+                    if (mgr != null && Marshal.IsComObject(mgr))
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(mgr);
                     }
