@@ -10,6 +10,13 @@ namespace PlaybackLibrary
         EllemexSurround71,
         AC3EX71,
         SPDIF,
-        HDMI
+        HDMI,
+
+        // The names parts 003 and 004 read; an existing member of the same meaning gives the value.
+        Automatic = UseWindowsAudioSettings,
+        AUTO = UseWindowsAudioSettings,
+        STEREO = EllemexSurround20,
+        SURROUND51 = EllemexSurround51,
+        SURROUND71 = EllemexSurround71
     }
 }

@@ -22,12 +22,13 @@ namespace PlaybackLibrary
         }
 
         /// <summary>
-        /// Null is accepted and means empty; a non-null object that is not a COM object throws
-        /// ArgumentException.
+        /// Null is accepted and means empty; a non-null object that is neither a COM object nor a
+        /// COM class written in .NET ([ComVisible(true)], which comes through as the managed object
+        /// itself) throws ArgumentException.
         /// </summary>
         public AutoComPtr(T comPtr)
         {
-            if (comPtr != null && !Marshal.IsComObject(comPtr))
+            if (comPtr != null && !Marshal.IsComObject(comPtr) && !IsManagedComClass(comPtr))
             {
                 throw new ArgumentException("must be com object!!!!");
             }
@@ -41,7 +42,7 @@ namespace PlaybackLibrary
             if (disposing)
             {
                 T oldPtr = Interlocked.Exchange(ref this.ptr, null);
-                if (oldPtr != null)
+                if (oldPtr != null && Marshal.IsComObject(oldPtr))
                 {
                     Marshal.ReleaseComObject(oldPtr);
                     oldPtr = null;
@@ -59,10 +60,16 @@ namespace PlaybackLibrary
         {
             // The previously held object, not the new one, is released.
             pointerToAttach = Interlocked.Exchange(ref this.ptr, pointerToAttach);
-            if (pointerToAttach != null)
+            if (pointerToAttach != null && Marshal.IsComObject(pointerToAttach))
             {
                 Marshal.ReleaseComObject(pointerToAttach);
             }
+        }
+
+        private static bool IsManagedComClass(object comPtr)
+        {
+            ComVisibleAttribute visible = (ComVisibleAttribute)Attribute.GetCustomAttribute(comPtr.GetType(), typeof(ComVisibleAttribute));
+            return visible != null && visible.Value;
         }
 
         public T Ptr

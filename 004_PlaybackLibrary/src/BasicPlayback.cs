@@ -129,6 +129,14 @@ namespace PlaybackLibrary
         }
 
         /// <summary>
+        /// The typed form callers use with a Func; same early return while busy.
+        /// </summary>
+        internal TResult Playback_Invoke<TResult>(Func<TResult> method)
+        {
+            return this.Playback_Invoke<TResult>((Delegate)method);
+        }
+
+        /// <summary>
         /// Same early return as the generic overload, so the call is silently dropped while busy.
         /// </summary>
         internal void Playback_Invoke(Delegate method, params object[] args)

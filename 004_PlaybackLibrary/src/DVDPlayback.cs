@@ -1,5 +1,4 @@
 using NMPlaybackComponentLib;
-using NMCoFoundation;
 using EvdaZa.Helper;
 using System.Collections.Generic;
 using System;

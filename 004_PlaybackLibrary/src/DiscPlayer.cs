@@ -82,6 +82,12 @@ namespace PlaybackLibrary
             {
                 this.IsRootMenuExisting = player.IsRootMenuExisting();
                 this.IsTitleMenuExisting = player.IsTitleMenuExisting();
+
+                var mediaId = player.BookmarkGetMediaID();
+                if (!string.IsNullOrEmpty(mediaId) && File.Exists(this.GetBookmarkPath(mediaId)))
+                {
+                    this.RememberBookmark(mediaId);
+                }
             }
         }
 
@@ -313,6 +319,10 @@ namespace PlaybackLibrary
                 case PlaybackEventCode.Ejected:
                     this.PlayState = ObvoRio.Playback.MediaPlayerState.Stopped;
                     this.DoStopCurrentPlayback(true);
+                    break;
+
+                case PlaybackEventCode.UserOperationInvalidated:
+                    this.OnUserOperationInvalidated();
                     break;
             }
 
@@ -841,6 +851,26 @@ namespace PlaybackLibrary
                     IStream bookmarkStream = new StreamAdapter(fs);
                     this.CurrentPlayer.BookmarkSerializeToStream(bookmarkStream);
                 }
+
+                if (repeatAB == 0)
+                {
+                    this.RememberBookmark(mediaId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Lists the media's resume bookmark, kept in its bookmark file.
+        /// </summary>
+        private void RememberBookmark(string mediaId)
+        {
+            lock (this.SyncObject)
+            {
+                if (!this.HasMediaBookmark(mediaId))
+                {
+                    this.bookmarks.Add(new Bookmark { MediaId = mediaId, DVDName = this.currentVolumeLabel, DriveLetter = this.currentDriveLetter });
+                    this.BeginReportPropertyChanged("Bookmarks");
+                }
             }
         }
 
@@ -857,6 +887,7 @@ namespace PlaybackLibrary
                 try
                 {
                     var mediaId = player.BookmarkGetMediaID();
+                    File.Delete(this.GetBookmarkPath(mediaId));
                     var bm = this.bookmarks.Find(item => { return item.MediaId == mediaId; });
                     if (bm != null)
                     {

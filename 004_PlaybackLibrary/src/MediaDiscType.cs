@@ -42,6 +42,29 @@ namespace PlaybackLibrary
         AVCREC,
 
         //! <summary>AVCHD format.</summary>
-        AVCHD
+        AVCHD,
+
+        //! <summary>HD DVD.</summary>
+        HDDVD,
+
+        //! <summary>Blu-ray Disc with advanced content.</summary>
+        BDAdvancedContent,
+
+        // The names parts 003 and 004 read; an existing member of the same meaning gives the value.
+        UNKNOWN = Unknown,
+        Undefined = Unknown,
+        Fd = Folder,
+        CDDA = CD,
+        Vc = VCD,
+        D = DVDVideo,
+        DVDVIDEO = DVDVideo,
+        DVDAUDIO = DVDAudio,
+        DVDMINUSVR = DVDDashVR,
+        DVDPLUSVR = DVDPlusVR,
+        BD = BDRom,
+        BDROM = BDRom,
+        BD25 = BDRom,
+        BD50 = BDRom,
+        BD100 = BDRom
     }
 }

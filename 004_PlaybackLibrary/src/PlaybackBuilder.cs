@@ -3,8 +3,6 @@ using EvdaZa.Diagnostics;
 using EvdaZa.Extensions;
 using EvdaZa.Helper;
 using Ellemex.License;
-using NMCoFoundation.Interop;
-using NMPlaybackComponent.Interop;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -117,6 +115,39 @@ namespace PlaybackLibrary
         private bool isSplitScreenEnabled;
         private double enhancedResizeSharpness;
         
+        #region Notify
+        // The property names reported on change; each equals its property's name, which is what listeners compare.
+        protected const string NotifyAudioStreams = nameof(AudioStreams);
+        protected const string NotifyCanFastBackward = nameof(CanFastBackward);
+        protected const string NotifyCanFastForward = nameof(CanFastForward);
+        protected const string NotifyCanNext = nameof(CanNext);
+        protected const string NotifyCanPrevious = nameof(CanPrevious);
+        protected const string NotifyCanSeek = nameof(CanSeek);
+        protected const string NotifyCurrentAudioCodecInfo = nameof(CurrentAudioCodecInfo);
+        protected const string NotifyCurrentAudioIndex = nameof(CurrentAudioIndex);
+        protected const string NotifyCurrentRenderingMode = nameof(CurrentRenderingMode);
+        protected const string NotifyCurrentSecondaryAudioIndex = nameof(CurrentSecondaryAudioIndex);
+        protected const string NotifyCurrentSecondaryVideoIndex = nameof(CurrentSecondaryVideoIndex);
+        protected const string NotifyCurrentSubtitleIndex = nameof(CurrentSubtitleIndex);
+        protected const string NotifyCurrentSubtitleStyleIndex = nameof(CurrentSubtitleStyleIndex);
+        protected const string NotifyCurrentVideoIndex = nameof(CurrentVideoIndex);
+        protected const string NotifyCurrentVideoStreamInfo = nameof(CurrentVideoStreamInfo);
+        protected const string NotifyDuration = nameof(Duration);
+        protected const string NotifyElapsedTime = nameof(ElapsedTime);
+        protected const string NotifyIsSecondaryAudioOn = nameof(IsSecondaryAudioOn);
+        protected const string NotifyIsSecondaryVideoOn = nameof(IsSecondaryVideoOn);
+        protected const string NotifyIsSubtitleEnabled = nameof(IsSubtitleEnabled);
+        protected const string NotifyMute = nameof(Mute);
+        protected const string NotifyPosition = nameof(Position);
+        protected const string NotifyRemainTime = nameof(RemainTime);
+        protected const string NotifyRenderingModes = nameof(RenderingModes);
+        protected const string NotifySecondaryAudioStreams = nameof(SecondaryAudioStreams);
+        protected const string NotifySecondaryVideoStreams = nameof(SecondaryVideoStreams);
+        protected const string NotifySpeed = nameof(Speed);
+        protected const string NotifySubtitles = nameof(Subtitles);
+        protected const string NotifyVideoStreams = nameof(VideoStreams);
+        #endregion
+
         protected PlaybackBuilder(RenderingTargetType type)
             : base()
         {
@@ -1822,7 +1853,7 @@ namespace PlaybackLibrary
                 }
             }
         }
-        public bool SetSpeed(double newSpeed, bool isCallPlay)
+        public bool SetSpeed(double newSpeed, bool isCallPlay = true)
         {
             Playback_BeginInvoke(() => 
             {

@@ -13,6 +13,12 @@ namespace PlaybackLibrary
         PatentActivationTimeout,
         LicenseFailure,
         InternalError,
+        CPRMNotSupported,
+
+        // The names parts 003 and 004 read; an existing member of the same meaning gives the value.
+        None = Success,
+        NoError = Success,
+        DiscInstantiationError = FatalOnStartup,
     }
 
     enum MouseEvent
@@ -25,7 +31,9 @@ namespace PlaybackLibrary
         MiddleMouseUp,
         MouseMove,
         MouseEnter,
-        MouseLeave
+        MouseLeave,
+        MidMouseDown = MiddleMouseDown,
+        MidMouseUp = MiddleMouseUp
     }
 
     struct MouseEventParameter

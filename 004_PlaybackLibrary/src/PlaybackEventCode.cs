@@ -53,6 +53,9 @@ namespace PlaybackLibrary
         SignalUpdate,
 
         [PTTPlaybackEvent("NMPC.Signal.Error.DiskEjected..{36A11A1C-75A0-4a15-B16D-DE98AE35AD00}")]
-        Ejected
+        Ejected,
+
+        [PTTPlaybackEvent("NMPC.Signal.UserOperation.Prohibited..{E515A87C-945A-4801-994C-508968B7836A}")]
+        UserOperationInvalidated
     }
 }

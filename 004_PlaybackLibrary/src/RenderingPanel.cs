@@ -8,7 +8,6 @@ using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using PlaybackLibrary.Properties;
 using WinFormsControl = System.Windows.Forms.Control;
 using Panel = System.Windows.Controls.Panel;
 using Microsoft.Win32;

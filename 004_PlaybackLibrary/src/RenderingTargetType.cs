@@ -5,7 +5,21 @@ namespace PlaybackLibrary
     {
         D3DImage,
         WinHandle,
-        Windowless
+        Windowless,
+        Undefined,
+        NoRender,
+        DirectX,
+        RenderMovies,
+        AVStretchToFilturedOutputRect,
+        RENDERING_TARGET_TYPE_D3D_SURFACE,
+
+        // The names parts 003 and 004 read; an existing member of the same meaning gives the value.
+        None = NoRender,
+        WPFImage = D3DImage,
+        WpfImageSource = D3DImage,
+        WindowHandle = WinHandle,
+        WindowRendering = WinHandle,
+        RenderDisc = Windowless
     }
 
     public enum UserOptionMask
