@@ -194,6 +194,10 @@ namespace NMPlaybackComponentLib
         void SelectNextElement();
 
         void SelectPrevElement();
+
+        bool GetElementState(int index);
+
+        void SetElementState(int index, bool isOn);
     }
 
     [Guid("5DAAE32A-B89D-4FF1-88E5-620ACFCC0F66")]
@@ -330,6 +334,8 @@ namespace NMPlaybackComponentLib
         double GetStreamFrameRate();
 
         double GetPlaybackFrameRate();
+
+        bool GetDXVA();
     }
 
     [Guid("91D25AAB-C616-4408-849B-C1AA7F6504C2")]
@@ -457,7 +463,7 @@ namespace NMPlaybackComponentLib
     [Guid("5AA2515E-8CDE-479B-AC71-2FB60CB8B54A")]
     public interface INMPCSASmartSharpen
     {
-        int SmartSharpenStrength { get; set; }
+        double SmartSharpenStrength { get; set; }
 
         int SmartSharpenStrength_Min { get; }
 
@@ -477,6 +483,62 @@ namespace NMPlaybackComponentLib
     #endregion
 
     #region Factories
+
+    /// <summary>Rotation steps of the file pipeline (003's uncalled extension methods).</summary>
+    public enum NMPCVideoRotation
+    {
+        NMPC_VIDEO_ROTATION_DEFAULT = 0,
+        NMPC_VIDEO_ROTATION_90 = 90,
+        NMPC_VIDEO_ROTATION_180 = 180,
+        NMPC_VIDEO_ROTATION_270 = 270
+    }
+
+    /// <summary>Error callbacks of the streaming (DASH) source.</summary>
+    public enum NMPC_EEErrorEvent
+    {
+        NMCallback_EE_OK = 0,
+        NMCallback_DASH_MANIFEST_INVALID,
+        NMCallback_DASH_MP4_DEMUX_NO_MEDIA,
+        NMCallback_DASH_STREAM_ERR,
+        NMCallback_DASH_UNKNOWN_ERR,
+        NMCallback_DASH_NO_CONTENT_AT_URL
+    }
+
+    [Guid("0B6E1C52-6F3A-4F0E-9B61-3E2A4C1D7F01")]
+    public interface INMPCRTFrameStep
+    {
+        void FrameStepGoForward();
+
+        void FrameStepGoBackward();
+    }
+
+    [Guid("0B6E1C52-6F3A-4F0E-9B61-3E2A4C1D7F02")]
+    public interface INMPCRTVideoRotation
+    {
+        void RotateVideo(NMPCVideoRotation rotation);
+
+        NMPCVideoRotation GetVideoRotation();
+    }
+
+    [Guid("0B6E1C52-6F3A-4F0E-9B61-3E2A4C1D7F03")]
+    public interface INMPCSAVideoRendererSelection
+    {
+        string SelectedRenderer { get; set; }
+    }
+
+    [Guid("0B6E1C52-6F3A-4F0E-9B61-3E2A4C1D7F04")]
+    public interface INMPCSetupCallbackRegistry
+    {
+        int Register(object listener);
+    }
+
+    [Guid("0B6E1C52-6F3A-4F0E-9B61-3E2A4C1D7F05")]
+    public interface INMPCGenericFileSource
+    {
+        void SetFileStream(System.Runtime.InteropServices.ComTypes.IStream stream);
+
+        void SetFileUri(string path);
+    }
 
     [ComVisible(true)]
     public class NMPCMediaSourceFactoryClass : NMPCMediaSourceFactory
@@ -1537,6 +1599,24 @@ namespace NMPlaybackComponentLib
                 }
             }
 
+            /// <summary>An element is on while it is the current one; only the subpicture can be switched off.</summary>
+            public bool GetElementState(int index)
+            {
+                return index == this.GetCurrentElement() && (this.kind != SelectionKind.Subpicture || this.engine.subpictureOn);
+            }
+
+            public void SetElementState(int index, bool isOn)
+            {
+                if (isOn)
+                {
+                    this.SelectElement(index);
+                }
+                else if (this.kind == SelectionKind.Subpicture && index == this.GetCurrentElement())
+                {
+                    this.engine.SetSubpictureOn(false);
+                }
+            }
+
             public bool CanSelectNextElement()
             {
                 int current = this.GetCurrentElement();
@@ -2020,6 +2100,12 @@ namespace NMPlaybackComponentLib
             {
                 return this.video.FrameRate * Math.Abs(this.speed);
             }
+
+            /// <summary>No hardware decoding: the stand-in decodes nothing.</summary>
+            public bool GetDXVA()
+            {
+                return false;
+            }
         }
 
         public void GetLastCheckedAudioStreamType(out NMPC_AUDIOSTREAMINFO_STREAMTYPE streamType, out bool exists)
@@ -2206,9 +2292,9 @@ namespace NMPlaybackComponentLib
 
         public bool EnableSmartColorPlugin { get; set; }
 
-        private int sharpenStrength;
+        private double sharpenStrength;
 
-        public int SmartSharpenStrength
+        public double SmartSharpenStrength
         {
             get { return this.sharpenStrength; }
             set { this.sharpenStrength = Math.Max(this.SmartSharpenStrength_Min, Math.Min(this.SmartSharpenStrength_Max, value)); }
