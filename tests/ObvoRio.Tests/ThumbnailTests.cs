@@ -53,8 +53,8 @@ namespace ObvoRio.Tests
         [Fact]
         public void CatalogIsWrittenAndReadBackByTheNextProvider()
         {
-            // IDs take a 64-byte slot: 32 UTF-16 characters.
-            string id = Guid.NewGuid().ToString("N");
+            // Keyed as DVDPlayerHelper keys it: by the image's full path, longer than the 32 characters of an id slot.
+            string id = Path.Combine(Path.GetTempPath(), "ObvoRio pictures", Guid.NewGuid().ToString("N") + ".jpg");
             byte[] data = { 1, 2, 3, 4, 5, 6, 7 };
 
             using (var provider = new ImageThumbnailProvider())

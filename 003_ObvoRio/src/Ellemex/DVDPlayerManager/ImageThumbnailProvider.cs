@@ -57,7 +57,7 @@ namespace Ellemex.DVDPlayerManager
             if (c == null)
                 return null;
 
-            var buffer = c.GetBuffer(fileID);
+            var buffer = c.GetBuffer(CatalogId(fileID));
             if (buffer == null) return null;
 
             return new MemoryStream(buffer);
@@ -72,7 +72,7 @@ namespace Ellemex.DVDPlayerManager
                 var c = ThumbnailCatalog;
                 if (c != null)
                 {
-                    if (!c.UpdateStream(fileID, thumbnailStream))
+                    if (!c.UpdateStream(CatalogId(fileID), thumbnailStream))
                         return false;
                 }
             }
@@ -90,8 +90,16 @@ namespace Ellemex.DVDPlayerManager
             if (c == null)
                 return;
 
-            c.DeleteStream(fileID);
+            c.DeleteStream(CatalogId(fileID));
             DataSharedHelper.Instance.OnThumbnailChanged(true);
+        }
+
+        // The catalog keeps ids of 32 characters (IdLen bytes), callers pass file paths: a path is kept
+        // as the hex of the first 16 bytes of its SHA-256.
+        private static string CatalogId(string fileID)
+        {
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+                return BitConverter.ToString(sha.ComputeHash(Encoding.Unicode.GetBytes(fileID)), 0, 16).Replace("-", "");
         }
 
         // Causes the catalog to suspend its normal flush to disk operation, until
