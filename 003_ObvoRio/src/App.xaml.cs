@@ -108,6 +108,7 @@ namespace ObvoRio
 
                 if (_instanceIsAlreadyRunning)
                 {
+                    TryConnectDuplicate();
                     NativeMethods.SwitchToAlreadyRunningInstance();
 
                     Ellemex.Framework.Wpf.EllemexApplication.Current.Shutdown();
@@ -477,6 +478,10 @@ namespace ObvoRio
             LicenseHelper.SetLicense(License);
             LicenseHelper.Init();
             LicenseHelper.SetEllemexApplication(this.EllemexApplication);
+
+            StoreLicenseHelper.Instance._storeLicenseChecked += StoreLicenseCheckDone;
+            StoreLicenseHelper.Instance._getSubscriptionInfoDone += GetSubscriptionInfoDone;
+            StoreLicenseHelper.Instance.CheckStoreLicense();
             
             String version2;
             try
@@ -501,6 +506,8 @@ namespace ObvoRio
             ObvoRio.GAnalyticsHelper.StartGATrack(ApplicationName, version2, ObvoRio.Properties.Settings.Default.GAClientId, ObvoRio.Properties.Settings.Default.GASessionCount);
                    
             NativeMethods.SetDllDirectory(string.Empty);
+
+            StartDuplicateServer();
             
             _startupPassed.Set();  
         }
@@ -686,6 +693,43 @@ namespace ObvoRio
                 MHStackTrace.Instance.Trace(exp);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Serves the pipe that TryConnectDuplicate of a second instance writes its command line to;
+        /// the main window opens each argument as it opens a dropped item
+        /// </summary>
+        private void StartDuplicateServer()
+        {
+            Thread serverThread = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (NamedPipeServerStream pipeServer = new NamedPipeServerStream(StreamString.pipeName, PipeDirection.InOut, 1))
+                        {
+                            pipeServer.WaitForConnection();
+                            string[] args = new StreamString(pipeServer).ReadString().Split('|');
+                            Dispatcher.BeginInvoke(new Action(delegate ()
+                            {
+                                MainWindow mainWindow = Application.Current.MainWindow as MainWindow;
+                                if (mainWindow != null)
+                                {
+                                    foreach (string arg in args.Skip(1))
+                                        mainWindow.OpenDroppedItem(arg);
+                                }
+                            }));
+                        }
+                    }
+                }
+                catch (Exception exp)
+                {
+                    MHStackTrace.Instance.Trace(exp);
+                }
+            });
+            serverThread.IsBackground = true;
+            serverThread.Start();
         }
         #endregion
 

@@ -346,6 +346,7 @@ namespace ObvoRio
         {
             DataContext = this;
             InitializeComponent();
+            DragDropHelper.SetIsDropTarget(this, TargetType.Explicit);
             RestoreWindowPlacement(false);
             
             IsShowTitleBar = false;
@@ -1598,30 +1599,49 @@ namespace ObvoRio
             if (!string.IsNullOrEmpty(fileName))
             {
                 GAnalyticsHelper.TrackLevelTwoEvent("Main screen", "General", "Drag drop image file");
-                
-                DVDPlayerHelper.IsOpenNrgFailed = false;
+                OpenNrgFile(fileName);
+            }
+        }
 
-                if (!string.IsNullOrEmpty(DVDPlayerHelper.DvdEnumDiscDrive))
-                {
-                    MelmeVel.MelmeVelProxy.Ellemex_UnMount(DVDPlayerHelper.DvdEnumDiscDrive);
-                    DVDPlayerHelper.DvdEnumDiscDrive = "";
-                }
+        /// <summary>
+        /// Opens a disc folder or an .nrg image as Drop opens a dropped one (a second instance's command line)
+        /// </summary>
+        public void OpenDroppedItem(string fileName)
+        {
+            if (Directory.Exists(fileName) && new DiscInfo(fileName).ApplicationType.IsVideodisc())
+            {
+                GoToDiscPlayback(fileName);
+            }
+            else if (string.Compare(Path.GetExtension(fileName), ".nrg", true) == 0)
+            {
+                OpenNrgFile(fileName);
+            }
+        }
 
-                System.Text.StringBuilder driveLetter = new System.Text.StringBuilder(MAX_PATH);
-                if (MelmeVel.MelmeVelProxy.Ellemex_RunCDEmu(fileName, driveLetter, MAX_PATH) == true)
+        private void OpenNrgFile(string fileName)
+        {
+            DVDPlayerHelper.IsOpenNrgFailed = false;
+
+            if (!string.IsNullOrEmpty(DVDPlayerHelper.DvdEnumDiscDrive))
+            {
+                MelmeVel.MelmeVelProxy.Ellemex_UnMount(DVDPlayerHelper.DvdEnumDiscDrive);
+                DVDPlayerHelper.DvdEnumDiscDrive = "";
+            }
+
+            System.Text.StringBuilder driveLetter = new System.Text.StringBuilder(MAX_PATH);
+            if (MelmeVel.MelmeVelProxy.Ellemex_RunCDEmu(fileName, driveLetter, MAX_PATH) == true)
+            {
+                string drive_letter = driveLetter.ToString();
+                DVDPlayerHelper.DvdEnumDiscDrive = drive_letter;
+                if (MelmeVel.MelmeVelProxy.Ellemex_GetDiscType(drive_letter) > 0)
                 {
-                    string drive_letter = driveLetter.ToString();
-                    DVDPlayerHelper.DvdEnumDiscDrive = drive_letter;
-                    if (MelmeVel.MelmeVelProxy.Ellemex_GetDiscType(drive_letter) > 0)
-                    {
-                        GoToDiscPlayback(drive_letter);
-                        return;
-                    }
+                    GoToDiscPlayback(drive_letter);
+                    return;
                 }
-                else
-                {
-                    DVDPlayerHelper.IsOpenNrgFailed = true;
-                }
+            }
+            else
+            {
+                DVDPlayerHelper.IsOpenNrgFailed = true;
             }
         }
 
