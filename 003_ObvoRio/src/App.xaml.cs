@@ -477,6 +477,11 @@ namespace ObvoRio
             LicenseHelper.SetLicense(License);
             LicenseHelper.Init();
             LicenseHelper.SetEllemexApplication(this.EllemexApplication);
+
+            // The store licence, the subscription and the trial dates (StoreLicenseHelper).
+            StoreLicenseHelper.Instance._storeLicenseChecked += StoreLicenseCheckDone;
+            StoreLicenseHelper.Instance._getSubscriptionInfoDone += GetSubscriptionInfoDone;
+            StoreLicenseHelper.Instance.CheckStoreLicense();
             
             String version2;
             try

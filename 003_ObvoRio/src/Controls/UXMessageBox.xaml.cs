@@ -48,8 +48,6 @@ namespace ObvoRio.Controls
 
 			InitializeComponent();
 
-			DataContext = this;
-
 			buttonControls = new[] { okButton, cancelButton, yesButton, noButton };
 		}
 
@@ -417,6 +415,9 @@ namespace ObvoRio.Controls
 				Title = caption ?? Strings.IDS_APP_NAME,
 				DialogCommandAction = dialogCommandAction
 			};
+			// Set after the values above: Button and the Is*Enabled flags raise no change
+			// notification, so the bindings must first read them here.
+			me.DataContext = me;
 
 			if (owner != null)
 			{

@@ -42,13 +42,14 @@ namespace ObvoRio.Dialogs
 
 		private void skip_Click(object sender, RoutedEventArgs e)
 		{
-			this.DialogResult = false;
+			this.Close();
 
 			if (mandatory)
 				Application.Current.Shutdown();
 		}
 
-		// The owner launches the updater and shuts down when ShowDialog returns true.
+		// Closes the dialog with true: the owner then launches the updater and shuts down
+		// (MainWindow.CheckAndShowNewVersionDetailInfoDialog), so they are not repeated here.
 		private void upgrade_Click(object sender, RoutedEventArgs e)
 		{
 			this.DialogResult = true;

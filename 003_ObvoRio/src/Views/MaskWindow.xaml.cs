@@ -242,8 +242,10 @@ namespace ObvoRio.Views
     private void BuyNowButton_Click(object sender, RoutedEventArgs e)
     {
       StoreLicenseHelper.Instance._purchaseDone += StorePurchaseDone;
-      StoreLicenseHelper.Instance.PurchaseFullLicense();
+      // Disabled before the purchase starts: a store that answers at once calls StorePurchaseDone
+      // inside PurchaseFullLicense, which re-enables the button when nothing was bought.
       BuyNowButton.IsEnabled = false;
+      StoreLicenseHelper.Instance.PurchaseFullLicense();
     }
 
     /// <summary>
