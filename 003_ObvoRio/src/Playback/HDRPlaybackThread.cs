@@ -1505,10 +1505,10 @@ namespace ObvoRio.Playback
             try
             {
                 this.ShutdownMFPlayer();
-                Marshal.ReleaseComObject(neMFPlayer);
+                if (Marshal.IsComObject(neMFPlayer)) Marshal.ReleaseComObject(neMFPlayer);
                 neMFPlayer = null;
                 neMFSource.Shutdown();
-                Marshal.ReleaseComObject(neMFSource);
+                if (Marshal.IsComObject(neMFSource)) Marshal.ReleaseComObject(neMFSource);
                 neMFSource = null;
             }
             catch (Exception ex)

@@ -54,12 +54,14 @@ namespace ObvoRio.Playback
         NOT_USED = Irrelevant,
         Terminated = Terminate,
         Pausing,
-        Loading,
         NoMedia,
-        Ready,
-        Buffering,
         Ended,
         WindowClosed,
-        NOT_READY
+        NOT_READY,
+
+        // A file is loading or buffering while the player starts; once stopped it is ready for the next item.
+        Loading = Starting,
+        Buffering = Starting,
+        Ready = Stop,
     }
 }
