@@ -301,7 +301,7 @@ namespace PlaybackLibrary
                 // Raised on the UI thread before queuing and lowered on the playback thread in
                 // finally, so Playback_Invoke calls return early for the whole build.
                 this.BusyCounter++;
-                PlayState = MediaPlayerState.Loading;
+                PlayState = MediaPlayerState.Undefined;
                 UserControl oldRenderWindow = null;
                 // Reading Handle here, on the UI thread, makes sure the window exists before its
                 // handle is passed to the playback thread.
@@ -480,7 +480,7 @@ namespace PlaybackLibrary
             {
                 return this.state;
             }
-            // Set to Loading on the UI thread and to NoMedia on the playback thread; only a change
+            // Set to Undefined while a disc loads, on the UI thread, and to NoMedia on the playback thread; only a change
             // is reported, and the notification always runs on the owner thread.
             protected set
             {
