@@ -12,11 +12,11 @@ namespace GuideServer
 {
     public sealed class LocalGuideServer : IDisposable
     {
-        public const string Prefix = "http://localhost:40918/";
+        private const string Prefix = "http://localhost:40918/";
         readonly HttpListener listener = new HttpListener();
         int sessions;
 
-        public string SessionId { get; private set; }
+        private string SessionId { get; set; }
         public bool Open { get; private set; }
         public NameValueCollection Application { get; private set; }
         public NameValueCollection Context { get; private set; }

@@ -58,8 +58,7 @@ namespace Ellemex.License
 
     public enum EllemexProductId
     {
-        PRD_UNDEFINED = 0,
-        PRD_MOBILE_ANDROID,
+        PRD_MOBILE_ANDROID = 1,
         PRD_MOBILE_IOS,
         PRD_DOCBURN_WINDOWS,
         PRD_CLOUD,
@@ -67,8 +66,7 @@ namespace Ellemex.License
 
     public enum AdvertisingType
     {
-        ADS_EVENT_TYPE_UNDEFINED = 0,
-        ADS_EVENT_TYPE_VIDEODEMO,
+        ADS_EVENT_TYPE_VIDEODEMO = 1,
         ADS_EVENT_TYPE_AUDIODEMO,
         ADS_EVENT_TYPE_OBLIGATORYAD,
         ADS_EVENT_TYPE_OPTIONALAD,
@@ -117,7 +115,6 @@ namespace Ellemex.License
 
     public enum WebLinkId
     {
-        UNDEFINED = 0,
     }
 
     public struct LimitationEvent
@@ -248,15 +245,9 @@ namespace Ellemex.License
     /// <summary>An advertising session that never holds an event and shows nothing.</summary>
     public sealed class CAdvertisingSessionAdapter : IAdvertisingSession
     {
-        private readonly string applicationName;
-        private readonly EllemexAdverSessionMode mode;
-        private int autoDisplayDelay;
-
         public CAdvertisingSessionAdapter(IntPtr hwndParent, string applicationName, EllemexAdverSessionMode mode)
         {
             this.ParentWindow = hwndParent;
-            this.applicationName = applicationName;
-            this.mode = mode;
         }
 
         public IntPtr ParentWindow { get; set; }
@@ -290,7 +281,6 @@ namespace Ellemex.License
 
         public void SetAutoDisplayDelay(int delay)
         {
-            this.autoDisplayDelay = delay;
         }
 
         public void Dispose()
@@ -301,13 +291,8 @@ namespace Ellemex.License
     /// <summary>A link to one of the maker's web pages; no network here, so it opens nothing.</summary>
     public sealed class CWebLinkAdapter : IWebLink
     {
-        private readonly WebLinkId id;
-        private readonly CultureInfo culture;
-
         public CWebLinkAdapter(WebLinkId id, CultureInfo culture)
         {
-            this.id = id;
-            this.culture = culture;
         }
 
         public void OpenPage()

@@ -553,9 +553,9 @@ namespace NMPlaybackComponentLib
     [ComVisible(true)]
     public class NMPCGenericDiscSourceClass : INMPCMediaSource, INMPCGenericDiscSource
     {
-        public NMPC_DISC_TYPE DiscType { get; private set; }
+        internal NMPC_DISC_TYPE DiscType { get; private set; }
 
-        public string DiscUri { get; private set; }
+        internal string DiscUri { get; private set; }
 
         public void SetDiscType(NMPC_DISC_TYPE discType)
         {
@@ -573,19 +573,14 @@ namespace NMPlaybackComponentLib
     {
         public INMPCMediaTarget CreateMediaTargetByWindowHandle(IntPtr windowHandle)
         {
-            return new NMPCWindowTargetClass(windowHandle);
+            return new NMPCWindowTargetClass();
         }
     }
 
+    /// <summary>The window to draw in; nothing is drawn, so the handle is not kept.</summary>
     [ComVisible(true)]
     public class NMPCWindowTargetClass : INMPCMediaTarget
     {
-        public NMPCWindowTargetClass(IntPtr windowHandle)
-        {
-            this.WindowHandle = windowHandle;
-        }
-
-        public IntPtr WindowHandle { get; private set; }
     }
 
     #endregion
@@ -992,33 +987,33 @@ namespace NMPlaybackComponentLib
         INMPCSAAudioRemixSystemSettings, INMPCSAAudioDrc, INMPCSASmartResize, INMPCSASmartColor, INMPCSASmartSharpen, INMPCSAForcedFramerate
     {
         #region Signals and keys
-        public const string SignalComplete = "NMPC.Signal.Complete..{CBE3E365-61C5-45d0-A224-240D357C5136}";
-        public const string SignalStop = "NMPC.Signal.Playback.Stop..{968ECE70-8982-4a08-97A3-959C32654F0A}";
-        public const string SignalPause = "NMPC.Signal.Playback.Pause..{563F8DB4-3873-4af1-9C2E-C26E358B65E4}";
-        public const string SignalPlay = "NMPC.Signal.Playback.Play..{8B571065-6334-4c1d-82AF-46F1C5588053}";
-        public const string SignalVideoSizeChanged = "NMPC.Signal.Playback.Video.SizeChanged..{F857397C-09FF-4b21-A168-2DE0E8B7703A}";
-        public const string SignalSpeedChanged = "NMPC.Signal.Playback.SpeedChanged..{9EFA2512-5EB4-47bc-A0E6-0E73646B8256}";
-        public const string SignalTitleChanged = "NMPC.Signal.TitleChanged..{D6DE2D81-9A35-4575-B157-E60B389858BE}";
-        public const string SignalChapterStart = "NMPC.Signal.ChapterStart..{F87781F7-F15E-4a77-9586-AF39652FC424}";
-        public const string SignalDomainChanged = "NMPC.Signal.DomainChanged..{712E8759-B303-4ce3-A9D6-7E3E09559FA5}";
-        public const string SignalAnglesChanged = "NMPC.Signal.Update.Available.Angles..{217D8239-528E-4f5d-9C42-1CBC0EC3DE02}";
-        public const string SignalAudioStreamsChanged = "NMPC.Signal.Update.Available.AudioStreams..{3EF4D51C-35CC-4727-B3C6-1127C6441C5B}";
-        public const string SignalUpdate = "NMPC.Signal.Update..{4AE69135-1451-4073-8810-B5BD446A7F7F}";
+        private const string SignalComplete = "NMPC.Signal.Complete..{CBE3E365-61C5-45d0-A224-240D357C5136}";
+        private const string SignalStop = "NMPC.Signal.Playback.Stop..{968ECE70-8982-4a08-97A3-959C32654F0A}";
+        private const string SignalPause = "NMPC.Signal.Playback.Pause..{563F8DB4-3873-4af1-9C2E-C26E358B65E4}";
+        private const string SignalPlay = "NMPC.Signal.Playback.Play..{8B571065-6334-4c1d-82AF-46F1C5588053}";
+        private const string SignalVideoSizeChanged = "NMPC.Signal.Playback.Video.SizeChanged..{F857397C-09FF-4b21-A168-2DE0E8B7703A}";
+        private const string SignalSpeedChanged = "NMPC.Signal.Playback.SpeedChanged..{9EFA2512-5EB4-47bc-A0E6-0E73646B8256}";
+        private const string SignalTitleChanged = "NMPC.Signal.TitleChanged..{D6DE2D81-9A35-4575-B157-E60B389858BE}";
+        private const string SignalChapterStart = "NMPC.Signal.ChapterStart..{F87781F7-F15E-4a77-9586-AF39652FC424}";
+        private const string SignalDomainChanged = "NMPC.Signal.DomainChanged..{712E8759-B303-4ce3-A9D6-7E3E09559FA5}";
+        private const string SignalAnglesChanged = "NMPC.Signal.Update.Available.Angles..{217D8239-528E-4f5d-9C42-1CBC0EC3DE02}";
+        private const string SignalAudioStreamsChanged = "NMPC.Signal.Update.Available.AudioStreams..{3EF4D51C-35CC-4727-B3C6-1127C6441C5B}";
+        private const string SignalUpdate = "NMPC.Signal.Update..{4AE69135-1451-4073-8810-B5BD446A7F7F}";
         /// <summary>A user operation the disc or the current state does not allow; the parameter is the operation.</summary>
-        public const string SignalUserOperationProhibited = "NMPC.Signal.UserOperation.Prohibited..{E515A87C-945A-4801-994C-508968B7836A}";
+        private const string SignalUserOperationProhibited = "NMPC.Signal.UserOperation.Prohibited..{E515A87C-945A-4801-994C-508968B7836A}";
 
-        public const string ElementTitles = "NMPC.ElementSelection.Titles..{58BB7BC0-C99B-4313-95AB-F21A6F92844D}";
-        public const string ElementVideoTracks = "NMPC.ElementSelection.VideoTracks..{7F4E46FC-540D-4962-BAAA-A1CF4A24AE12}";
-        public const string ElementAudioPrimary = "NMPC.ElementSelection.AudioPrimary..{913C1397-C6FE-4C72-906B-75D4D706D646}";
-        public const string ElementSubpicturePrimary = "NMPC.ElementSelection.SubpicturePrimary..{69AB40C7-FC13-488C-8121-A12FB96AE845}";
-        public const string ElementAngles = "NMPC.ElementSelection.Angles..{0022D56F-34AC-4ECA-B49E-DD593FA143F7}";
+        private const string ElementTitles = "NMPC.ElementSelection.Titles..{58BB7BC0-C99B-4313-95AB-F21A6F92844D}";
+        private const string ElementVideoTracks = "NMPC.ElementSelection.VideoTracks..{7F4E46FC-540D-4962-BAAA-A1CF4A24AE12}";
+        private const string ElementAudioPrimary = "NMPC.ElementSelection.AudioPrimary..{913C1397-C6FE-4C72-906B-75D4D706D646}";
+        private const string ElementSubpicturePrimary = "NMPC.ElementSelection.SubpicturePrimary..{69AB40C7-FC13-488C-8121-A12FB96AE845}";
+        private const string ElementAngles = "NMPC.ElementSelection.Angles..{0022D56F-34AC-4ECA-B49E-DD593FA143F7}";
 
-        public const string MenuRoot = "NMPC.Menu.Root..{503EF12F-E217-473d-B539-826753F21355}";
-        public const string MenuTitle = "NMPC.Menu.Title..{3BDAB908-FE51-418b-BBAE-4DBB0C3372B4}";
-        public const string MenuReturn = "NMPC.Menu.Return..{C8E31A06-7833-43db-819C-6715E26585C2}";
+        private const string MenuRoot = "NMPC.Menu.Root..{503EF12F-E217-473d-B539-826753F21355}";
+        private const string MenuTitle = "NMPC.Menu.Title..{3BDAB908-FE51-418b-BBAE-4DBB0C3372B4}";
+        private const string MenuReturn = "NMPC.Menu.Return..{C8E31A06-7833-43db-819C-6715E26585C2}";
 
         // The user operations reported with SignalUserOperationProhibited.
-        public const int OperationTimeSearch = 2, OperationStop = 5, OperationPause = 6, OperationForward = 8, OperationBackward = 9, OperationResume = 10;
+        private const int OperationTimeSearch = 2, OperationStop = 5, OperationPause = 6, OperationForward = 8, OperationBackward = 9, OperationResume = 10;
 
         private const string OutputTwoChannel = "NMPC.Settings.Value.Preferred.Output.Hardware.Two.Channel..{48DC5550-04C7-4639-B4B5-C692C93B3676";
         private const string OutputSixChannel = "NMPC.Settings.Value.Preferred.Output.Hardware.Six.Channel..{CB23104F-B945-4bbc-81CF-609D96971D70}";
@@ -1100,11 +1095,6 @@ namespace NMPlaybackComponentLib
                 throw new COMException("Unsupported media source", unchecked((int)0x80070057));
             }
             this.disc = DiscLayout.Read(discSource.DiscType, discSource.DiscUri);
-            NMPCWindowTargetClass window = target as NMPCWindowTargetClass;
-            if (window != null)
-            {
-                this.WindowHandle = window.WindowHandle;
-            }
             this.state = PlayState.Stopped;
             this.ejected = false;
             this.SelectTitle(0, false);
@@ -1938,12 +1928,10 @@ namespace NMPlaybackComponentLib
 
         public void NavigationSelectButtonAtPosition(int x, int y)
         {
-            this.LastPointer = new tagSIZE { cx = x, cy = y };
         }
 
         public void NavigationActivateButtonAtPosition(int x, int y)
         {
-            this.LastPointer = new tagSIZE { cx = x, cy = y };
         }
 
         public void NavigationSelectButtonInDirection(NMPC_NAVIGATION_DIRECTION direction)
@@ -1965,18 +1953,11 @@ namespace NMPlaybackComponentLib
             }
         }
 
-        public tagSIZE LastPointer { get; private set; }
-
         #endregion
 
         #region Rendering and display
 
-        public IntPtr WindowHandle { get; private set; }
-
-        public tagSIZE DisplayArea { get; private set; }
-
-        public tagSIZE ReferenceResolution { get; private set; }
-
+        // Nothing is drawn: the window, display area, reference resolution and OSD bitmap are not kept.
         public int GetRenderingModeCount()
         {
             return RenderingModes.Length;
@@ -2005,20 +1986,16 @@ namespace NMPlaybackComponentLib
 
         public void SetDisplayArea(int x, int y, int width, int height)
         {
-            this.DisplayArea = new tagSIZE { cx = width, cy = height };
         }
 
         public void SetWindowHandle(IntPtr windowHandle)
         {
-            this.WindowHandle = windowHandle;
         }
 
         public void SetReferenceResolution(tagSIZE resolution)
         {
-            this.ReferenceResolution = resolution;
         }
 
-        // Nothing is drawn, so a changed display, a repaint, a move or a resize has nothing to redo.
         public void DisplayChanged()
         {
         }
@@ -2035,25 +2012,16 @@ namespace NMPlaybackComponentLib
         {
         }
 
-        public IntPtr OSDBitmap { get; private set; }
-
-        public float OSDAlpha { get; private set; }
-
         public void SetOSDAlphaBitmap(IntPtr hdcBitmap, float destX, float destY, float destWidth, float destHeight, int srcX, int srcY, int srcWidth, int srcHeight, float alpha)
         {
-            this.OSDBitmap = hdcBitmap;
-            this.OSDAlpha = alpha;
         }
 
         public void UpdateOSDAlphaBitmap(IntPtr hdcBitmap, float destX, float destY, float destWidth, float destHeight, int srcX, int srcY, int srcWidth, int srcHeight, float alpha)
         {
-            this.SetOSDAlphaBitmap(hdcBitmap, destX, destY, destWidth, destHeight, srcX, srcY, srcWidth, srcHeight, alpha);
         }
 
         public void ClearOSDAlphaBitmap()
         {
-            this.OSDBitmap = IntPtr.Zero;
-            this.OSDAlpha = 0;
         }
 
         #endregion

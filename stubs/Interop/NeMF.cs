@@ -204,15 +204,7 @@ namespace NeMF
         private MediaFileInfo media;
         private long basePosition;
         private double rate = 1.0;
-        private float volume = 1.0f;
-        private uint audioStream;
         private int subtitleTrack = -1;
-        private int subtitleDelay;
-        private int window;
-        private DecodingMode decodingMode;
-        private uint width;
-        private uint height;
-        private HDRMetaData hdrMetaData;
 
         public NeMFPlayerClass()
         {
@@ -250,15 +242,13 @@ namespace NeMF
             }
         }
 
+        // No picture and no sound: HDR data, the window, its size, the volume and the subtitle delay change nothing here.
         public void SetHDRMetaData(ref HDRMetaData metaData)
         {
-            this.hdrMetaData = metaData;
         }
 
         public void BindWindow(int hwnd, DecodingMode mode)
         {
-            this.window = hwnd;
-            this.decodingMode = mode;
         }
 
         public PlayerState GetState()
@@ -377,13 +367,10 @@ namespace NeMF
 
         public void Resize(uint width, uint height)
         {
-            this.width = width;
-            this.height = height;
         }
 
         public void SetVolume(float volume)
         {
-            this.volume = volume;
         }
 
         public void SelectAudioStream(uint index)
@@ -395,8 +382,6 @@ namespace NeMF
                 {
                     throw new ArgumentOutOfRangeException("index", index, "No such audio stream.");
                 }
-
-                this.audioStream = index;
             }
         }
 
@@ -478,10 +463,8 @@ namespace NeMF
             }
         }
 
-        /// <summary>Delay of the subtitles in milliseconds.</summary>
         public void SetSubtitleDelay(int delay)
         {
-            this.subtitleDelay = delay;
         }
 
         private void CheckOpen()
@@ -499,10 +482,8 @@ namespace NeMF
             this.media = null;
             this.basePosition = 0;
             this.rate = 1.0;
-            this.audioStream = 0;
             this.subtitleNames.Clear();
             this.subtitleTrack = -1;
-            this.subtitleDelay = 0;
             this.state = PlayerState.InvalidState;
         }
 

@@ -1,16 +1,11 @@
 // Stand-in for SolutionExplorerCLI, the maker's lookup of its other applications installed on this computer.
 // Here no other application of the maker is installed: every lookup answers "not installed".
 using System;
-using System.Collections.Generic;
 
 namespace SolutionExplorerCLI
 {
     public class SEGenericException : Exception
     {
-        public SEGenericException(string message)
-            : base(message)
-        {
-        }
     }
 
     public static class SEFactory
@@ -18,42 +13,34 @@ namespace SolutionExplorerCLI
         /// <summary>A lookup made on behalf of the application with the given id.</summary>
         public static SolutionExplorer CreateSolutionExplorerInstance(int callerApplicationId)
         {
-            return new SolutionExplorer(callerApplicationId);
+            return new SolutionExplorer();
         }
     }
 
     public class SolutionExplorer
     {
-        private readonly int callerApplicationId;
-        private readonly Dictionary<int, InstalledApplication> installed = new Dictionary<int, InstalledApplication>();
-
-        internal SolutionExplorer(int callerApplicationId)
+        internal SolutionExplorer()
         {
-            this.callerApplicationId = callerApplicationId;
         }
 
         public bool IsInstalledApp(int applicationId)
         {
-            return this.installed.ContainsKey(applicationId);
+            return false;
         }
 
         /// <summary>The installed application with the given id; ArgumentOutOfRangeException when it is not installed.</summary>
         public InstalledApplication this[int applicationId]
         {
-            get
-            {
-                InstalledApplication application;
-                if (!this.installed.TryGetValue(applicationId, out application))
-                {
-                    throw new ArgumentOutOfRangeException("applicationId", applicationId, "Application not installed");
-                }
-                return application;
-            }
+            get { throw new ArgumentOutOfRangeException("applicationId", applicationId, "Application not installed"); }
         }
     }
 
     public class InstalledApplication
     {
-        public string InstallationPath { get; internal set; }
+        private InstalledApplication()
+        {
+        }
+
+        public string InstallationPath { get; private set; }
     }
 }

@@ -2,15 +2,11 @@
 // application's licence, its subscription add-ons and purchases. It answers unpaid: the application runs on a
 // trial licence, no add-on (subscription) is owned, the catalogue cannot be reached from this machine and a
 // purchase never completes. The trial period itself is the program's own (install date in the registry).
-// Only test code (ObvoRio.Tests, through StoreContext.SetPaidForTests) can make it answer paid.
+// Nothing here can make it answer paid.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-
-[assembly: InternalsVisibleTo("ObvoRio.Tests")]
 
 namespace Windows.Services.Store
 {
@@ -19,14 +15,11 @@ namespace Windows.Services.Store
         Succeeded = 0,
         AlreadyPurchased = 1,
         NotPurchased = 2,
-        NetworkError = 3,
-        ServerError = 4,
     }
 
     public sealed class StoreContext
     {
         private static readonly StoreContext Default = new StoreContext();
-        private static HashSet<string> ownedStoreIds;
 
         private StoreContext()
         {
@@ -37,24 +30,10 @@ namespace Windows.Services.Store
             return Default;
         }
 
-        /// <summary>For tests only: null answers unpaid; otherwise the application is paid and owns these add-ons.</summary>
-        internal static void SetPaidForTests(params string[] storeIds)
-        {
-            ownedStoreIds = storeIds == null ? null : new HashSet<string>(storeIds);
-        }
-
+        /// <summary>A trial licence without add-ons.</summary>
         public Task<StoreAppLicense> GetAppLicenseAsync()
         {
-            HashSet<string> owned = ownedStoreIds;
-            Dictionary<string, StoreLicense> addOns = owned == null
-                ? new Dictionary<string, StoreLicense>()
-                : owned.ToDictionary(id => id, id => new StoreLicense(id, true, DateTimeOffset.MaxValue));
-            return Task.FromResult(new StoreAppLicense(owned == null, new ReadOnlyDictionary<string, StoreLicense>(addOns)));
-        }
-
-        public Task<StoreProductResult> GetStoreProductForCurrentAppAsync()
-        {
-            return Task.FromResult(new StoreProductResult(null, Unreachable()));
+            return Task.FromResult(new StoreAppLicense());
         }
 
         public Task<StoreProductQueryResult> GetAssociatedStoreProductsAsync(IEnumerable<string> productKinds)
@@ -63,12 +42,10 @@ namespace Windows.Services.Store
                 new ReadOnlyDictionary<string, StoreProduct>(new Dictionary<string, StoreProduct>()), Unreachable()));
         }
 
-        /// <summary>Owned add-ons answer AlreadyPurchased; any other purchase does not complete.</summary>
+        /// <summary>No purchase completes.</summary>
         public Task<StorePurchaseResult> RequestPurchaseAsync(string storeId)
         {
-            HashSet<string> owned = ownedStoreIds;
-            bool isOwned = owned != null && storeId != null && owned.Contains(storeId);
-            return Task.FromResult(new StorePurchaseResult(isOwned ? StorePurchaseStatus.AlreadyPurchased : StorePurchaseStatus.NotPurchased));
+            return Task.FromResult(new StorePurchaseResult(StorePurchaseStatus.NotPurchased));
         }
 
         private static Exception Unreachable()
@@ -79,11 +56,11 @@ namespace Windows.Services.Store
 
     public sealed class StoreAppLicense
     {
-        internal StoreAppLicense(bool isTrial, IReadOnlyDictionary<string, StoreLicense> addOnLicenses)
+        internal StoreAppLicense()
         {
             this.IsActive = true;
-            this.IsTrial = isTrial;
-            this.AddOnLicenses = addOnLicenses;
+            this.IsTrial = true;
+            this.AddOnLicenses = new ReadOnlyDictionary<string, StoreLicense>(new Dictionary<string, StoreLicense>());
         }
 
         /// <summary>True: a trial licence is an active licence.</summary>
@@ -97,18 +74,13 @@ namespace Windows.Services.Store
 
     public sealed class StoreLicense
     {
-        internal StoreLicense(string skuStoreId, bool isActive, DateTimeOffset expirationDate)
+        private StoreLicense()
         {
-            this.SkuStoreId = skuStoreId;
-            this.IsActive = isActive;
-            this.ExpirationDate = expirationDate;
         }
 
         public string SkuStoreId { get; private set; }
 
         public bool IsActive { get; private set; }
-
-        public DateTimeOffset ExpirationDate { get; private set; }
     }
 
     public sealed class StoreProduct
@@ -129,19 +101,6 @@ namespace Windows.Services.Store
         }
 
         public string FormattedPrice { get; private set; }
-    }
-
-    public sealed class StoreProductResult
-    {
-        internal StoreProductResult(StoreProduct product, Exception extendedError)
-        {
-            this.Product = product;
-            this.ExtendedError = extendedError;
-        }
-
-        public StoreProduct Product { get; private set; }
-
-        public Exception ExtendedError { get; private set; }
     }
 
     public sealed class StoreProductQueryResult

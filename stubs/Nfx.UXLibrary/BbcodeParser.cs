@@ -1,9 +1,9 @@
 // Stand-in for Ellemex.Framework.UXLibrary.Helper.Bbcode of the maker's UX library (Nfx.UXLibrary):
 // turns text with [b], [i], [u] and [url] / [url=address] tags into WPF inlines (UXMessageBox's BbcodeConverter).
 // Brackets that form no known tag stay text; a tag closed out of order or left open raises BbcodeException.
+// A link carries its address but opens nothing when clicked (no network here).
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Text;
 using System.Windows.Documents;
 
@@ -108,7 +108,6 @@ namespace Ellemex.Framework.UXLibrary.Helper.Bbcode
                     {
                         link.NavigateUri = ToUri(argument);
                     }
-                    link.RequestNavigate += (s, e) => Process.Start(e.Uri.AbsoluteUri);
                     return link;
             }
         }

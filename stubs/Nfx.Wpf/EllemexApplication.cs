@@ -75,7 +75,7 @@ namespace Ellemex.Framework.Wpf
             app.firstWindowShown = true;
             try
             {
-                app.OnFirstWindowShow(new FirstWindowShowEventArgs(window));
+                app.OnFirstWindowShow(new FirstWindowShowEventArgs());
             }
             catch (FrameworkException ex)
             {
@@ -84,15 +84,9 @@ namespace Ellemex.Framework.Wpf
         }
     }
 
-    /// <summary>Data of the first window that shows.</summary>
+    /// <summary>Tells that the first window shows; the application reads nothing from it.</summary>
     public class FirstWindowShowEventArgs : EventArgs
     {
-        public FirstWindowShowEventArgs(Window window)
-        {
-            this.Window = window;
-        }
-
-        public Window Window { get; private set; }
     }
 
     /// <summary>The version of an application, read from its assembly.</summary>
