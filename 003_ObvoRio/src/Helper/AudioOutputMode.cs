@@ -1,5 +1,6 @@
 using EvdaZa.Helper;
 using ObvoRio.Playback;
+using EnumExtensions=EvdaZa.Helper.EnumExtensions;
 
 namespace ObvoRio.Helper
 {

@@ -11,12 +11,6 @@ namespace ObvoRio.MixerLibrary
         public MixerException(string message, int errorCode)
             : base(message + " (MMRESULT " + errorCode + ")")
         {
-            ErrorCode = errorCode;
         }
-
-        /// <summary>
-        /// The MMRESULT the mixer function returned.
-        /// </summary>
-        public int ErrorCode { get; private set; }
     }
 }

@@ -71,9 +71,6 @@ namespace ObvoRio.MixerLibrary
         public const uint MIXER_SETCONTROLDETAILSF_VALUE = 0x00000000;
 
         [DllImport("winmm.dll")]
-        public static extern uint waveOutGetNumDevs();
-
-        [DllImport("winmm.dll")]
         public static extern int mixerOpen(out IntPtr phmx, uint uMxId, IntPtr dwCallback, IntPtr dwInstance, uint fdwOpen);
 
         [DllImport("winmm.dll")]

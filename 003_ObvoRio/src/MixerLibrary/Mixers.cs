@@ -25,7 +25,7 @@ namespace ObvoRio.MixerLibrary
                 return;
             }
 
-            if (MixerNative.waveOutGetNumDevs() == 0)
+            if (WaveLib.WaveServices.WaveNative.waveOutGetNumDevs() == 0)
             {
                 throw new MixerException("No wave-out device", MixerNative.MMSYSERR_NODRIVER);
             }
