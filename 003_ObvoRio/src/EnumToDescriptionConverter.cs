@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using System.Linq;
 using System.Windows.Data;
+using EvdaZa.Helper;
 
 namespace ObvoRio
 {
@@ -19,17 +19,8 @@ namespace ObvoRio
                 return string.Empty;
             }
 
-            Type type = value.GetType();
-            if (!type.IsEnum)
-            {
-                return value.ToString();
-            }
-
-            var field = type.GetField(Enum.GetName(type, value) ?? string.Empty);
-            var attribute = field == null
-                ? null
-                : field.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();
-            return attribute != null ? attribute.Description : value.ToString();
+            DescriptionAttribute attribute;
+            return value.GetType().IsEnum && EnumAttributeHelper.TryGetAttribute(value, out attribute) ? attribute.Description : value.ToString();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -48,8 +48,8 @@ namespace ObvoRio.Dialogs
 				Application.Current.Shutdown();
 		}
 
-		// Closes the dialog with true: the owner then launches the updater and shuts down
-		// (MainWindow.CheckAndShowNewVersionDetailInfoDialog), so they are not repeated here.
+		// Closes the dialog with true; the owner (MainWindow.CheckAndShowNewVersionDetailInfoDialog)
+		// then launches the updater and shuts down.
 		private void upgrade_Click(object sender, RoutedEventArgs e)
 		{
 			this.DialogResult = true;
