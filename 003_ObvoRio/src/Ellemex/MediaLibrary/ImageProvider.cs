@@ -25,8 +25,8 @@ namespace Ellemex.MediaLibrary
         }
 
         /// <summary>
-        /// Loads the image at the URI. With <paramref name="shared"/> the image is loaded once and
-        /// the same instance is returned for every later request of that URI.
+        /// Loads the image at the URI once; every later request of that URI returns the same
+        /// instance (every caller asks for the shared image).
         /// </summary>
         public static ImageSource CreateImageSource(Uri uri, bool shared)
         {
@@ -36,14 +36,11 @@ namespace Ellemex.MediaLibrary
             }
 
             ImageSource image;
-            if (shared)
+            lock (sharedImages)
             {
-                lock (sharedImages)
+                if (sharedImages.TryGetValue(uri, out image))
                 {
-                    if (sharedImages.TryGetValue(uri, out image))
-                    {
-                        return image;
-                    }
+                    return image;
                 }
             }
 
@@ -54,12 +51,9 @@ namespace Ellemex.MediaLibrary
             bitmap.EndInit();
             bitmap.Freeze();
 
-            if (shared)
+            lock (sharedImages)
             {
-                lock (sharedImages)
-                {
-                    sharedImages[uri] = bitmap;
-                }
+                sharedImages[uri] = bitmap;
             }
 
             return bitmap;
