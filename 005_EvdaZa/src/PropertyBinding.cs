@@ -5,14 +5,17 @@ using System.Windows.Data;
 namespace EvdaZa
 {
     /// <summary>
-    /// Carries the new value of a watched property.
+    /// Carries the old and the new value of a watched property.
     /// </summary>
     public class PropertyChangedEventArgs<T> : EventArgs
     {
-        public PropertyChangedEventArgs(T newValue)
+        public PropertyChangedEventArgs(T oldValue, T newValue)
         {
+            this.OldValue = oldValue;
             this.NewValue = newValue;
         }
+
+        public T OldValue { get; private set; }
 
         public T NewValue { get; private set; }
     }
@@ -53,23 +56,23 @@ namespace EvdaZa
             return value is T ? (T)value : default(T);
         }
 
-        private void OnTargetValueChanged(object newValue)
+        private void OnTargetValueChanged(object oldValue, object newValue)
         {
             EventHandler<PropertyChangedEventArgs<T>> handler = this.ValueChanged;
             if (handler != null)
             {
-                handler(this, new PropertyChangedEventArgs<T>(ToValue(newValue)));
+                handler(this, new PropertyChangedEventArgs<T>(ToValue(oldValue), ToValue(newValue)));
             }
         }
 
         private sealed class BindingTarget : DependencyObject
         {
             public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(object), typeof(BindingTarget),
-                new PropertyMetadata(null, (d, e) => ((BindingTarget)d).changed(e.NewValue)));
+                new PropertyMetadata(null, (d, e) => ((BindingTarget)d).changed(e.OldValue, e.NewValue)));
 
-            private readonly Action<object> changed;
+            private readonly Action<object, object> changed;
 
-            public BindingTarget(Action<object> changed)
+            public BindingTarget(Action<object, object> changed)
             {
                 this.changed = changed;
             }
