@@ -1,8 +1,8 @@
 namespace Ellemex.Framework.Toolkit
 {
-    public enum CommandLineArgumentType
-    {
-        Flag,
-        Property
-    }
+	public enum CommandLineArgumentType
+	{
+		Flag,
+		Property
+	}
 }

@@ -3,18 +3,18 @@ using System.Globalization;
 
 namespace Ellemex.Framework.Toolkit
 {
-    public interface IApplicationPolicy
-    {
-        event EventHandler Changed;
+	public interface IApplicationPolicy
+	{
+		event EventHandler Changed;
 
-        string GetGeneration();
+		string GetGeneration();
 
-        string GetProductLine();
+		string GetProductLine();
 
-        string GetApplicationId();
+		string GetApplicationId();
 
-        CultureInfo FindAvailableCulture(string cultureName);
+		CultureInfo FindAvailableCulture(string cultureName);
 
-        object GetUnderlyingObject(string name);
-    }
+		object GetUnderlyingObject(string name);
+	}
 }

@@ -1,7 +1,7 @@
 namespace Ellemex.Framework.Toolkit
 {
-    public interface IColorTransformation
-    {
-        System.Drawing.Color Transform(System.Drawing.Color input);
-    }
+	public interface IColorTransformation
+	{
+		System.Drawing.Color Transform(System.Drawing.Color input);
+	}
 }

@@ -506,8 +506,6 @@ namespace ObvoRio
             ObvoRio.GAnalyticsHelper.StartGATrack(ApplicationName, version2, ObvoRio.Properties.Settings.Default.GAClientId, ObvoRio.Properties.Settings.Default.GASessionCount);
                    
             NativeMethods.SetDllDirectory(string.Empty);
-
-            StartDuplicateServer();
             
             _startupPassed.Set();  
         }
@@ -697,9 +695,9 @@ namespace ObvoRio
 
         /// <summary>
         /// Serves the pipe that TryConnectDuplicate of a second instance writes its command line to;
-        /// the main window opens each argument as it opens a dropped item
+        /// the main window opens each argument as it opens a dropped item. Started once the licence check has passed
         /// </summary>
-        private void StartDuplicateServer()
+        internal void StartDuplicateServer()
         {
             Thread serverThread = new Thread(() =>
             {

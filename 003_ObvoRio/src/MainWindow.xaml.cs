@@ -522,6 +522,7 @@ namespace ObvoRio
             if (app != null)
             {
                 app.MainWindowHandle = this.GetHandle();
+                app.StartDuplicateServer();
             }
 
             this.Dispatcher.BeginInvoke(

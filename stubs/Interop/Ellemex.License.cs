@@ -1,7 +1,7 @@
 /*
  * Stand-in for the maker's licence and advertising library (namespace Ellemex.License), which is not
  * available. Only the types and members that parts 003, 004 and 005 call. It always refuses: nothing is
- * licensed, every limitation is 0/false, no application is startable, the product is not a trial that
+ * licensed, every limitation is 0 (and shown as such), no application is startable, the product is not a trial that
  * can be bought, and an advertising session holds no events and shows nothing. Web links open nothing.
  */
 namespace Ellemex.License

@@ -11,12 +11,11 @@ namespace Ellemex.Framework.Policy
     public class Ellemex11Policy : IApplicationPolicy
     {
         private readonly EllemexApplicationId applicationId;
-        private readonly bool useLicense;
 
+        /// <summary>useLicense changes nothing: the licence objects refuse either way.</summary>
         public Ellemex11Policy(EllemexApplicationId applicationId, bool useLicense)
         {
             this.applicationId = applicationId;
-            this.useLicense = useLicense;
         }
 
         /// <summary>Never raised: this policy does not change while the application runs.</summary>
@@ -52,10 +51,6 @@ namespace Ellemex.Framework.Policy
         /// <summary>"ApplicationLicense" and "EllemexApplication" give the licence objects; any other name gives null.</summary>
         public object GetUnderlyingObject(string name)
         {
-            if (!this.useLicense)
-            {
-                return null;
-            }
             switch (name)
             {
                 case "ApplicationLicense":

@@ -142,6 +142,14 @@ namespace ObvoRio.Tests
         }
 
         [Fact]
+        public void RefusedLicenceKeepsWebLinksAndUsageDataOff()
+        {
+            // The same LicenseWrap check that MainWindow's start asks, answered by the library's stand-in.
+            Assert.False(ObvoRioHelper.CanOpenWebLink);
+            Assert.False(GAnalyticsHelper.CanCollectData);
+        }
+
+        [Fact]
         public void ExportsFileNarrowsTheCatalog()
         {
             Assembly assembly = typeof(ShellTests).Assembly;

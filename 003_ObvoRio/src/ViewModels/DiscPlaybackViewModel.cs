@@ -999,13 +999,13 @@ namespace ObvoRio.ViewModels
 
         /// <summary>
         /// Shows the trial mask over the player window (the full-screen window while full screen)
-        /// unless the user owns a subscription. The mask shows or hides itself by the store state;
+        /// unless the store has answered that the user owns a subscription. The mask shows or hides itself by the store state;
         /// until the store has initialized, Instance_initialized decides. Once the trial has
         /// expired the mask is forced visible, unless playback has already started.
         /// </summary>
         public void DisplayMaskWindow(bool playbackStarted)
         {
-            if (StoreLicenseHelper.Instance.UserOwnsSubscription)
+            if (StoreLicenseHelper.Instance.IsInitialized && StoreLicenseHelper.Instance.UserOwnsSubscription)
             {
                 return;
             }
