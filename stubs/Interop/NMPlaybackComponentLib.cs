@@ -907,7 +907,7 @@ namespace NMPlaybackComponentLib
                     case NMPC_AUDIOSTREAMINFO_STREAMTYPE.NMPC_AUDIO_STREAMTYPE_MPEG2:
                         return "NMPC.Audio.Format.MPEG2..{A58ED8A2-3775-4c90-A249-39D9B75EBEE9}";
                     case NMPC_AUDIOSTREAMINFO_STREAMTYPE.NMPC_AUDIO_STREAMTYPE_LPCM:
-                        return "NMPC.Audio.Format.LPCM..{9F1D97C3-A836-411C-83D0-D7BAB8DD11E4}";
+                        return "NMPC.Audio.Format.LPCM..{462500D0-A495-4985-9ABA-980EF0C56B14}";
                     case NMPC_AUDIOSTREAMINFO_STREAMTYPE.NMPC_AUDIO_STREAMTYPE_DTS:
                         return "NMPC.Audio.Format.DTS..{8B9531C3-2EC0-40D3-A365-C9D18EA8F301}";
                     default:
@@ -1027,6 +1027,9 @@ namespace NMPlaybackComponentLib
             "NMPC.RenderingMode.StretchFreeAr..{41BE1B72-984D-4082-96F8-B9E5FA0D336A}",
             "NMPC.RenderingMode.StretchNonlinear..{DC9A548B-DBF6-4303-9E63-722951A2DEE2}",
             "NMPC.RenderingMode.Free..{D43F5B11-8F6F-4bd5-B67F-947594732211}",
+            "NMPC.RenderingMode.SourceSize..{9687460E-5820-41DB-9251-28205B47D191}",
+            "NMPC.RenderingMode.SourceSizeFlexible..{484970C7-9736-49B6-95CC-AEEC093D9164}",
+            "NMPC.RenderingMode.SourceSizeFlexibleFreeAr..{4BDD8DFD-EA33-4320-B3CA-A7045093F887}",
         };
         #endregion
 
@@ -1349,7 +1352,7 @@ namespace NMPlaybackComponentLib
         public void GetPlaybackSpeedRanges(out double negativeLowerLimit, out double negativeUpperLimit, out double positiveLowerLimit, out double positiveUpperLimit)
         {
             negativeLowerLimit = -32;
-            negativeUpperLimit = -1;
+            negativeUpperLimit = -0.25;
             positiveLowerLimit = 0.25;
             positiveUpperLimit = 32;
         }
@@ -1865,6 +1868,7 @@ namespace NMPlaybackComponentLib
             this.clockMark = Now();
             this.resumeTitle = null;
             this.Signal(SignalDomainChanged);
+            this.Signal(SignalUpdate);
         }
 
         private IEnumerable<string> Menus()
@@ -1913,6 +1917,7 @@ namespace NMPlaybackComponentLib
                 this.Signal(SignalPlay);
             }
             this.Signal(SignalDomainChanged);
+            this.Signal(SignalUpdate);
         }
 
         public INMCFConstStringList GetMenuList()

@@ -191,6 +191,38 @@ namespace ObvoRio.Tests
         }
 
         [Fact]
+        public void SlowRewindPlaysFromPause()
+        {
+            using (var player = OpenDvd())
+            {
+                player.Pause();
+                Assert.True(player.SetSpeed(-0.5, true));
+                Assert.Equal(-0.5, player.Speed);
+                Assert.True(player.IsPlaying());
+            }
+        }
+
+        [Fact]
+        public void MenuAndResumeSignalTheUpdateOfMenuState()
+        {
+            Sized(Path.Combine(disc, "VIDEO_TS", "VIDEO_TS.VOB"), 1);
+            using (var player = OpenDvd())
+            {
+                events.Clear();
+                player.GoToTitleMenu();
+                Assert.True(player.IsMenuActive());
+                Assert.True(player.CanResume);
+                Assert.Equal(new[] { PlaybackEventCode.DomainChanged, PlaybackEventCode.SignalUpdate }, events.ToArray());
+
+                events.Clear();
+                Assert.True(player.Resume());
+                Assert.False(player.IsMenuActive());
+                Assert.False(player.CanResume);
+                Assert.Equal(new[] { PlaybackEventCode.DomainChanged, PlaybackEventCode.SignalUpdate }, events.ToArray());
+            }
+        }
+
+        [Fact]
         public void VideoCdTracksAreTitles()
         {
             string mpegav = Directory.CreateDirectory(Path.Combine(disc, "MPEGAV")).FullName;
