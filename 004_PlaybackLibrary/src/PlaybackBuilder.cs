@@ -1117,13 +1117,13 @@ namespace PlaybackLibrary
             {
                 case MediaDiscType.VCD:
                 case MediaDiscType.SVCD:
-                    newPlayer = new VCDPlayback(TargetType);
+                    newPlayer = CreatePlayer(() => new VCDPlayback(TargetType));
                     break;
                 case MediaDiscType.DVDVideo:
                 case MediaDiscType.HDDVD:
                 case MediaDiscType.BD:
                 case MediaDiscType.BDAdvancedContent:
-                    newPlayer = new DVDPlayback(TargetType);
+                    newPlayer = CreatePlayer(() => new DVDPlayback(TargetType));
                     break;
                 default:
                     ErrorCode = PlaybackErrorCode.InvalidArgument;
@@ -1181,6 +1181,23 @@ namespace PlaybackLibrary
                     }
                 }
                 SetupFinalized();
+            }
+        }
+
+        /// <summary>
+        /// A player creates its engine at once: an engine that can't be created ends the build as
+        /// FatalOnStartup, which BasicPlayback keeps instead of its ComException.
+        /// </summary>
+        private InternalPlaybackBase CreatePlayer(Func<InternalPlaybackBase> create)
+        {
+            try
+            {
+                return create();
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                ErrorCode = PlaybackErrorCode.FatalOnStartup;
+                throw;
             }
         }
 
