@@ -138,7 +138,7 @@ namespace ObvoRio.Controls
 
 		private void child_SizeChanged(object sender, SizeChangedEventArgs e)
 		{
-			ForceOffScreen = e.NewSize.Height < 3;
+			ForceOffScreen = e.NewSize.Height < 3 || Visibility != Visibility.Visible;
 			UpdateChildPosition();
 		}
 
