@@ -195,6 +195,7 @@ namespace ObvoRio.Tests
         {
             using (var player = OpenDvd())
             {
+                player.Position = TimeSpan.FromSeconds(60);
                 player.Pause();
                 Assert.True(player.SetSpeed(-0.5, true));
                 Assert.Equal(-0.5, player.Speed);
