@@ -5,6 +5,9 @@ using GuideServer;
 using LorneDex;
 using Xunit;
 
+// The test classes run one after another: Mono 6.8's runtime at times crashed (SIGSEGV) when they started in parallel.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ObvoRio.Tests
 {
     public class LiveGuideTests
@@ -47,7 +50,7 @@ namespace ObvoRio.Tests
                 Assert.False(lost.IsSet);
             }
             Assert.True(lost.Wait(10000));
-            Assert.False(guide.GetLiveGuideStatus());
+            Assert.True(WaitFor(() => !guide.GetLiveGuideStatus())); // the loss is reported before the status drops
         }
     }
 }
