@@ -166,19 +166,21 @@ namespace LorneDex
                 request.Method = "POST";
                 request.Headers.Add("Accept-Language", _language);
                 request.ContentType = "application/x-www-form-urlencoded";
-                request.ContentLength = System.Text.Encoding.UTF8.GetByteCount(postDataStr);
+                request.ContentLength = System.Text.Encoding.GetEncoding("gb2312").GetByteCount(postDataStr);
                 StreamWriter streamWriter = new StreamWriter(request.GetRequestStream(), System.Text.Encoding.GetEncoding("gb2312"));
                 streamWriter.Write(postDataStr);
                 streamWriter.Close();
-                var httpResponse = (HttpWebResponse)request.GetResponse();
-                string cookie = httpResponse.Headers["Set-Cookie"];
-                int index = cookie.IndexOf("=");
-                sessionId = cookie.Remove(0, index + 1);
-                Stream httpResponseStream = httpResponse.GetResponseStream();
-                System.IO.StreamReader streamReader = new System.IO.StreamReader(httpResponseStream, System.Text.Encoding.GetEncoding("utf-8"));
-                streamReader.ReadToEnd();
-                streamReader.Close();
-                httpResponseStream.Close();
+                using (var httpResponse = (HttpWebResponse)request.GetResponse())
+                {
+                    string cookie = httpResponse.Headers["Set-Cookie"];
+                    int index = cookie.IndexOf("=");
+                    sessionId = cookie.Remove(0, index + 1);
+                    Stream httpResponseStream = httpResponse.GetResponseStream();
+                    System.IO.StreamReader streamReader = new System.IO.StreamReader(httpResponseStream, System.Text.Encoding.GetEncoding("utf-8"));
+                    streamReader.ReadToEnd();
+                    streamReader.Close();
+                    httpResponseStream.Close();
+                }
 
             }
             catch (Exception e)
@@ -298,8 +300,7 @@ namespace LorneDex
                     Assist(_connectionString);
                 }
 
-                string data = _data;
-                _data = "";
+                string data = Interlocked.Exchange(ref _data, "");
                 bool Inactive = false;
                 if (data != "")
                 {
@@ -309,6 +310,7 @@ namespace LorneDex
                         {
                             Inactive = true;
                             HttpPost("http://localhost:40918/Close", "");
+                            _threadStatus = false;
                         }
                         else if (data.Substring(0, 7) != "context")
                         {

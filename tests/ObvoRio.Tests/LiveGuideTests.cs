@@ -24,7 +24,7 @@ namespace ObvoRio.Tests
         }
 
         [Fact]
-        public void SessionSendsContextClosesAndReportsLossOfServer()
+        public void SessionSendsContextAndClosesWithoutReportingALoss()
         {
             var lost = new ManualResetEventSlim();
             var guide = new LiveGuide();
@@ -49,8 +49,8 @@ namespace ObvoRio.Tests
                 Assert.True(WaitFor(() => !server.Open));
                 Assert.False(lost.IsSet);
             }
-            Assert.True(lost.Wait(10000));
-            Assert.True(WaitFor(() => !guide.GetLiveGuideStatus())); // the loss is reported before the status drops
+            Assert.True(WaitFor(() => !guide.GetLiveGuideStatus())); // the switched-off guide stops
+            Assert.False(lost.Wait(3000)); // and reports no loss of the server
         }
     }
 }
