@@ -89,7 +89,7 @@ namespace Ellemex.Framework.Toolkit
 		/// <param name="unknown">A pointer to the underlying unknown of the object.</param>
 		public void Attach(IntPtr unknown)
 		{
-			pointer = (T)Marshal.GetTypedObjectForIUnknown(unknown, typeof(T));
+			Attach((T)Marshal.GetTypedObjectForIUnknown(unknown, typeof(T)));
 		}
 
 		/// <summary>
