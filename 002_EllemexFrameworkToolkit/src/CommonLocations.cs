@@ -97,7 +97,18 @@ namespace Ellemex.Framework.Toolkit
 				throw;
 			}
 			findAvailableCulture = pol.FindAvailableCulture;
-			pol.Changed += (s, e) => { ReadSettings(pol); };
+			pol.Changed += (s, e) =>
+			{
+				try
+				{
+					ReadSettings(pol);
+				}
+				catch (FrameworkException ex)
+				{
+					ClearSettings();
+					Logger.Error("Configuring common locations resulted in exception", ex);
+				}
+			};
 		}
 
 		/// <summary>
