@@ -64,7 +64,7 @@ namespace Ellemex.Framework.Toolkit.IO
                 }
             }
 
-            if (samefileIsOlder || !filenameAlreadyExists)
+            if (samefileIsOlder || !filenameAlreadyExists || (flags & FindFilesFlags.OnlyNewest) == 0)
                 resultSet.Add(path);
         }
 
@@ -124,7 +124,8 @@ namespace Ellemex.Framework.Toolkit.IO
             do
             {
                 sblen = sb.Length;
-                sb.Replace(@"\\", @"\");
+                if (sb.Length > 1)
+                    sb.Replace(@"\\", @"\", 1, sb.Length - 1);
             }
             while (sblen != sb.Length);
             PathCanonicalize(sb);
@@ -318,24 +319,34 @@ namespace Ellemex.Framework.Toolkit.IO
             int a1, a2;
 #pragma warning disable CA2000 // Dispose objects before losing scope
             var str1 = new FileStream(file1, FileMode.Open, FileAccess.Read);
-            var str2 = new FileStream(file2, FileMode.Open, FileAccess.Read);
-#pragma warning restore CA2000 // Dispose objects before losing scope
-            if (str1.Length != str2.Length)
+            FileStream str2 = null;
+            try
             {
+                str2 = new FileStream(file2, FileMode.Open, FileAccess.Read);
+#pragma warning restore CA2000 // Dispose objects before losing scope
+                if (str1.Length != str2.Length)
+                {
+                    str1.Close();
+                    str2.Close();
+                    return false;
+                }
+                do
+                {
+                    a1 = str1.ReadByte();
+                    a2 = str2.ReadByte();
+                }
+                while (a1 == a2 && a1 != -1);
                 str1.Close();
                 str2.Close();
-                return false;
-            }
-            do
-            {
-                a1 = str1.ReadByte();
-                a2 = str2.ReadByte();
-            }
-            while (a1 == a2 && a1 != -1);
-            str1.Close();
-            str2.Close();
 
-            return a1 == a2;
+                return a1 == a2;
+            }
+            finally
+            {
+                str1.Close();
+                if (str2 != null)
+                    str2.Close();
+            }
         }
     }
 }
