@@ -63,6 +63,7 @@ namespace Ellemex.Framework.Toolkit
 			{
 				if (Owns)
 				{
+					Owns = false;
 					if (--registry[theT] == 0)
 					{
 						registry.Remove(theT);
