@@ -64,7 +64,7 @@ namespace Ellemex.Framework.Toolkit
         {
             Sw.Start();
             MethodBase methodBase = null;
-            for (int i = 0; i <= 2; i++)
+            for (int i = 0, count = new StackTrace(false).FrameCount; i < count; i++)
             {
                 var stackFrame = new StackFrame(i, false);
                 methodBase = stackFrame.GetMethod();
