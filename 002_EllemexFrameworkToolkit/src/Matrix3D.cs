@@ -16,6 +16,8 @@ namespace Ellemex.Framework.Toolkit
 
 		double[,] values = new double[3,3];
 
+		static readonly System.Random rng = new Random();
+
 		/// <summary>
 		/// Creates a new Matrix
 
@@ -123,11 +125,15 @@ namespace Ellemex.Framework.Toolkit
 		/// <returns></returns>
 		public static Matrix3D RandomRotationMatrix()
 		{
-			System.Random rand = new Random();
+			System.Random rand = rng;
 			
-			double psi = rand.NextDouble() * Math.PI * 2;
-			double theta = rand.NextDouble() * Math.PI * 2;
-			double phi = rand.NextDouble() * Math.PI * 2;
+			double psi, theta, phi;
+			lock (rng)
+			{
+				psi = rand.NextDouble() * Math.PI * 2;
+				theta = rand.NextDouble() * Math.PI * 2;
+				phi = rand.NextDouble() * Math.PI * 2;
+			}
 
 			return RotationMatrix(psi, theta, phi);
 		}
@@ -139,11 +145,15 @@ namespace Ellemex.Framework.Toolkit
 		/// <returns></returns>
 		public static Matrix3D RandomRotationMatrix2()
 		{
-			System.Random rand = new Random();
+			System.Random rand = rng;
 			
-			double psi = rand.Next(4) * Math.PI / 2;
-			double theta = rand.Next(4) * Math.PI / 2;
-			double phi = rand.Next(4) * Math.PI / 2;
+			double psi, theta, phi;
+			lock (rng)
+			{
+				psi = rand.Next(4) * Math.PI / 2;
+				theta = rand.Next(4) * Math.PI / 2;
+				phi = rand.Next(4) * Math.PI / 2;
+			}
 
 			return RotationMatrix(psi, theta, phi);
 		}
