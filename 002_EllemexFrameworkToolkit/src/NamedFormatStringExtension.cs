@@ -41,7 +41,7 @@ namespace Ellemex.Framework.Toolkit
             {
                 PropertyInfo property = obj.GetType().GetProperty(key);
                 bool found = property != null;
-                value = found ? property.GetValue(obj, null).ToString() : "";
+                value = found ? property.GetValue(obj, null)?.ToString() : "";
                 return found;
             }
         }
