@@ -37,6 +37,10 @@ namespace ObvoRio
             {
                 return 0;
             }
+            catch (FormatException)
+            {
+                return 0;
+            }
         }
 
         #endregion

@@ -34,6 +34,10 @@ namespace EvdaZa.Converters
             {
                 return 0;
             }
+            catch (FormatException)
+            {
+                return 0;
+            }
         }
 
         #endregion
