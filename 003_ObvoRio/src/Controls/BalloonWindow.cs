@@ -230,8 +230,8 @@ namespace ObvoRio.Controls
             FrameworkElement clipElement = this.hostingControl.ClippingElement;
             if (clipElement != null)
             {
-                Point topLeft = clipElement.PointToScreen(new Point(0, 0));
-                Point bottomRight = clipElement.PointToScreen(new Point(clipElement.ActualWidth, clipElement.ActualHeight));
+                Point topLeft = NativeMethods.ConvertPixelToDIU(clipElement.PointToScreen(new Point(0, 0)));
+                Point bottomRight = NativeMethods.ConvertPixelToDIU(clipElement.PointToScreen(new Point(clipElement.ActualWidth, clipElement.ActualHeight)));
 
                 left = Math.Max(topLeft.X, Math.Min(left, bottomRight.X - this.ActualWidth));
                 top = Math.Max(topLeft.Y, Math.Min(top, bottomRight.Y - this.ActualHeight));
