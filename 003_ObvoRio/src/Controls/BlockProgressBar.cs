@@ -51,6 +51,12 @@ namespace ObvoRio.Controls
 
             this.movedControl = this.GetTemplateChild("RightProgressBaGap") as Grid;
 
+            this.SizeChanged -= new SizeChangedEventHandler(this.Self_SizeChanged);
+            this.SizeChanged += new SizeChangedEventHandler(this.Self_SizeChanged);
+            this.IsVisibleChanged -= new DependencyPropertyChangedEventHandler(this.Self_IsVisibleChanged);
+            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(this.Self_IsVisibleChanged);
+            this.moveStep = this.ActualWidth / (duration / timerTick);
+
             if (this.moveTimer != null)
             {
                 this.moveTimer.Stop();
@@ -77,6 +83,11 @@ namespace ObvoRio.Controls
         {
             this.SizeChanged -= new SizeChangedEventHandler(this.Self_SizeChanged);
             this.IsVisibleChanged -= new DependencyPropertyChangedEventHandler(this.Self_IsVisibleChanged);
+
+            if (this.moveTimer != null)
+            {
+                this.moveTimer.Stop();
+            }
         }
 
         private void Self_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
