@@ -105,7 +105,7 @@ namespace ObvoRio.Controls
 
         private void ShowWindow()
         {
-            if (this.Owner.ContextMenu != null && this.Owner.ContextMenu.IsOpen)
+            if (this.Owner != null && this.Owner.ContextMenu != null && this.Owner.ContextMenu.IsOpen)
             {
                 return;
             }
@@ -198,7 +198,7 @@ namespace ObvoRio.Controls
             }
 
             // For AllowsTransparency = false, remove the current focus from elements in the UI.
-            if (!this.AllowsTransparency)
+            if (!this.AllowsTransparency && this.Owner != null)
             {
                 this.Owner.Focus();
             }
