@@ -283,9 +283,16 @@ namespace ObvoRio.Controls.OptionTabs
                         string bookmarksFolder = localAppData + "\\Ellemex\\ObvoRio365\\Bookmarks";
                         if (Directory.Exists(bookmarksFolder))
                         {
-                            // If the delete throws, control jumps to the catch. The assignments
-                            // and both saves below are then skipped for this Apply.
-                            Directory.Delete(bookmarksFolder, true);
+                            // If the delete throws, the error is traced and the assignments
+                            // and both saves below still run.
+                            try
+                            {
+                                Directory.Delete(bookmarksFolder, true);
+                            }
+                            catch (Exception deleteException)
+                            {
+                                MHStackTrace.Instance.Trace(deleteException);
+                            }
                         }
                         CommonSettings.Instance.PlaybackPositions = "";
                     }
