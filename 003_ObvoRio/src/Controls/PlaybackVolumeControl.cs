@@ -225,39 +225,48 @@ namespace ObvoRio.Controls
 				{
 					if (simpleAudioVolume == null)
 					{
-						MixerLibrary.CoreAudio.MMDeviceEnumeratorClass deviceEnumerator =
-							new MixerLibrary.CoreAudio.MMDeviceEnumeratorClass();
+						MixerLibrary.CoreAudio.MMDeviceEnumeratorClass deviceEnumerator = null;
+						MixerLibrary.CoreAudio.IMMDevice speakers = null;
+						MixerLibrary.CoreAudio.IAudioSessionManager sessionManager = null;
 
-						MixerLibrary.CoreAudio.IMMDevice speakers =
-							(MixerLibrary.CoreAudio.IMMDevice)deviceEnumerator.GetDefaultAudioEndpoint(
-							MixerLibrary.CoreAudio.Dataflow.Render, MixerLibrary.CoreAudio.Role.Multimedia);
-
-						Attribute attIAudioSessionManager =
-							Attribute.GetCustomAttribute(
-							typeof(MixerLibrary.CoreAudio.IAudioSessionManager), typeof(GuidAttribute));
-
-						Guid iid = new Guid(((GuidAttribute)attIAudioSessionManager).Value);
-
-						MixerLibrary.CoreAudio.IAudioSessionManager sessionManager =
-							(MixerLibrary.CoreAudio.IAudioSessionManager)speakers.Activate(
-							ref iid, MixerLibrary.CoreAudio.CLSCTX.CLSCTX_INPROC_SERVER, new IntPtr(0));
-
-						simpleAudioVolume =
-							(MixerLibrary.CoreAudio.ISimpleAudioVolume)sessionManager.GetSimpleAudioVolume(null, 0);
-
-						if (deviceEnumerator != null)
+						try
 						{
-							Marshal.ReleaseComObject(deviceEnumerator);
+							deviceEnumerator =
+								new MixerLibrary.CoreAudio.MMDeviceEnumeratorClass();
+
+							speakers =
+								(MixerLibrary.CoreAudio.IMMDevice)deviceEnumerator.GetDefaultAudioEndpoint(
+								MixerLibrary.CoreAudio.Dataflow.Render, MixerLibrary.CoreAudio.Role.Multimedia);
+
+							Attribute attIAudioSessionManager =
+								Attribute.GetCustomAttribute(
+								typeof(MixerLibrary.CoreAudio.IAudioSessionManager), typeof(GuidAttribute));
+
+							Guid iid = new Guid(((GuidAttribute)attIAudioSessionManager).Value);
+
+							sessionManager =
+								(MixerLibrary.CoreAudio.IAudioSessionManager)speakers.Activate(
+								ref iid, MixerLibrary.CoreAudio.CLSCTX.CLSCTX_INPROC_SERVER, new IntPtr(0));
+
+							simpleAudioVolume =
+								(MixerLibrary.CoreAudio.ISimpleAudioVolume)sessionManager.GetSimpleAudioVolume(null, 0);
 						}
-
-						if (speakers != null)
+						finally
 						{
-							Marshal.ReleaseComObject(speakers);
-						}
+							if (deviceEnumerator != null)
+							{
+								Marshal.ReleaseComObject(deviceEnumerator);
+							}
 
-						if (sessionManager != null)
-						{
-							Marshal.ReleaseComObject(sessionManager);
+							if (speakers != null)
+							{
+								Marshal.ReleaseComObject(speakers);
+							}
+
+							if (sessionManager != null)
+							{
+								Marshal.ReleaseComObject(sessionManager);
+							}
 						}
 					}
 
