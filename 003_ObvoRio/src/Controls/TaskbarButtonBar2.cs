@@ -84,12 +84,12 @@ namespace ObvoRio.Controls
 		#region Events
 		void TaskbarButtonBar2_Loaded(object sender, RoutedEventArgs e)
 		{
+			this.SizeChanged -= On_SizeChanged;
+			this.SizeChanged += On_SizeChanged;
 		}
 
 		void TaskbarButtonBar2_Unloaded(object sender, RoutedEventArgs e)
 		{
-			this.Loaded -= TaskbarButtonBar2_Loaded;
-			this.Unloaded -= TaskbarButtonBar2_Unloaded;
 			this.SizeChanged -= On_SizeChanged;
 		}
 
