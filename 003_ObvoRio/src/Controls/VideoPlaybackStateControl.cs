@@ -24,6 +24,7 @@ namespace ObvoRio.Controls
 			VideoPlaybackStateWindow child = this.Child;
 			if (child == null)
 			{
+				base.OnPropertyChanged(e);
 				return;
 			}
 
