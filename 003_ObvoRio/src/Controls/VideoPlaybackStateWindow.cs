@@ -190,7 +190,8 @@ namespace ObvoRio.Controls
 
                 void Speed_ValueChanged()
                 {
-                        this.UpdateVideoPlaybackState();
+                        if (this.PlaybackController != null)
+                                this.UpdateVideoPlaybackState();
                 }
 
                 void UserOperationUnavailable_ValueChanged(object sender, PropertyChangedEventArgs<bool> e)
@@ -270,6 +271,14 @@ namespace ObvoRio.Controls
                                 case VideoPlaybackFeedback.FastBackward:
                                         this.IsOpen = true;
                                         this.IsSpeedVisible = true;
+                                        break;
+                                case VideoPlaybackFeedback.Play:
+                                case VideoPlaybackFeedback.Pause:
+                                case VideoPlaybackFeedback.Stopped:
+                                case VideoPlaybackFeedback.UserOperationUnavailable:
+                                        this.IsOpen = true;
+                                        this.IsSpeedVisible = false;
+                                        this.timeoutTimer.Start();
                                         break;
                                 default:
                                         this.IsOpen = false;
