@@ -123,7 +123,14 @@ namespace ObvoRio.Dialogs
 				{
 					if (autoClose)
 					{
-						result = func.DynamicInvoke();
+						try
+						{
+							result = func.DynamicInvoke();
+						}
+						catch (Exception ex)
+						{
+							MHStackTrace.Instance.Trace(ex);
+						}
 
 						Dispatcher.BeginInvoke(new Action(() => Close()));
 					}
