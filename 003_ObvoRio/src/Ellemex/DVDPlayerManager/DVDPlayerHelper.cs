@@ -111,6 +111,7 @@ namespace Ellemex.DVDPlayerManager
         /// Memory store keyed by path; Dictionary.Add throws on a key that is already present.
         /// </summary>
         private static Dictionary<string, Stream> thumbnailStreamDictionary = null;
+        private static readonly object thumbnailStreamLock = new object();
 
         public static void InitThumbnailProvider()
         {
@@ -154,7 +155,7 @@ namespace Ellemex.DVDPlayerManager
         /// </summary>
         public static void AddThumbnailStreamToMemory(string fileID, Stream thumbnailStream)
         {
-            thumbnailStreamDictionary.Add(fileID, thumbnailStream);
+            lock (thumbnailStreamLock) thumbnailStreamDictionary.Add(fileID, thumbnailStream);
         }
         private static ManualResetEventSlim realThumbnailEvent;
         /// <summary>
@@ -251,7 +252,7 @@ namespace Ellemex.DVDPlayerManager
                             {
                                 if (thumbnailStreamDictionary != null)
                                 {
-                                    thumbnailStreamDictionary.TryGetValue(fileName, out thumbnailStream);
+                                    lock (thumbnailStreamLock) thumbnailStreamDictionary.TryGetValue(fileName, out thumbnailStream);
                                 }
                             }
                         }
@@ -263,10 +264,6 @@ namespace Ellemex.DVDPlayerManager
                             thumbnailStream = ThumbnailImageManager.CreateThumbnail(fileName, 640, false) as Stream;
                             if (thumbnailStream != null)
                             {
-                                if (ThumbnailExtracted != null)
-                                {
-                                    ThumbnailExtracted(null, new ThumbnailExtractedEventArgs(fileName));
-                                }
                                 if (GetThumbnailMethodType == GetThumbnailMethod.GetThumbnailFromFile)
                                 {
                                     if (imageThumbnailProvider != null)
@@ -278,7 +275,11 @@ namespace Ellemex.DVDPlayerManager
                                 {
                                     // A duplicate key throws here. The catch below traces it, and
                                     // the path is still removed from the queue.
-                                    thumbnailStreamDictionary.Add(fileName, thumbnailStream);
+                                    lock (thumbnailStreamLock) thumbnailStreamDictionary.Add(fileName, thumbnailStream);
+                                }
+                                if (ThumbnailExtracted != null)
+                                {
+                                    ThumbnailExtracted(null, new ThumbnailExtractedEventArgs(fileName));
                                 }
                             }
                         }
@@ -327,7 +328,7 @@ namespace Ellemex.DVDPlayerManager
                 {
                     if (thumbnailStreamDictionary != null)
                     {
-                        thumbnailStreamDictionary.TryGetValue(fileID, out thumbnailStream);
+                        lock (thumbnailStreamLock) thumbnailStreamDictionary.TryGetValue(fileID, out thumbnailStream);
                     }
                 }
 
@@ -485,7 +486,7 @@ namespace Ellemex.DVDPlayerManager
             }
             else
             {
-                thumbnailStreamDictionary.TryGetValue(fileID, out thumbnailStream);
+                lock (thumbnailStreamLock) thumbnailStreamDictionary.TryGetValue(fileID, out thumbnailStream);
             }
 
             if (thumbnailStream == null)
@@ -527,7 +528,7 @@ namespace Ellemex.DVDPlayerManager
                 }
                 else
                 {
-                    thumbnailStreamDictionary.TryGetValue(fileID, out thumbnailStream);
+                    lock (thumbnailStreamLock) thumbnailStreamDictionary.TryGetValue(fileID, out thumbnailStream);
                 }
 
                 if (thumbnailStream != null)
@@ -555,7 +556,7 @@ namespace Ellemex.DVDPlayerManager
             }
             else
             {
-                thumbnailStreamDictionary.TryGetValue(fileID, out stream);
+                lock (thumbnailStreamLock) thumbnailStreamDictionary.TryGetValue(fileID, out stream);
             }
             return stream;
         }
