@@ -23,7 +23,7 @@ namespace Ellemex.DVDPlayerManager
 
             int lastIdentifierLen = Math.Max(readersKey.Length, writersKey.Length) + 1;
             if (this.name.Length > MAX_PATH - lastIdentifierLen)
-                this.name = this.name.Substring(MAX_PATH - lastIdentifierLen);
+                this.name = this.name.Substring(0, MAX_PATH - lastIdentifierLen);
             this.name = this.name.Replace('\\', '-');
 
             readersCounter = new Semaphore(MaxNumberReaders, MaxNumberReaders, this.name + readersKey);
