@@ -126,7 +126,7 @@ namespace Ellemex.MediaLibrary
 
 					if (tryNum >= 3)
 					{
-						break;
+						throw;
 					}
 
 					Thread.Sleep(100);
