@@ -111,6 +111,8 @@ namespace Ellemex.MediaLibrary
                     imageManager = ImageFactory.OpenJPEGImage(streamAdapter, true);
                     streamAdapter.DetachOriginal();
                 }
+
+                this.OriginalFormat = imageManager.RawFormat;
             }
         }
 
@@ -241,6 +243,11 @@ namespace Ellemex.MediaLibrary
         {
             lock (syncRoot)
             {
+                if (targetStream == null)
+                {
+                    throw new ArgumentNullException("targetStream");
+                }
+
                 using (StreamAdapter stream = new StreamAdapter(targetStream))
                 {
                     tagSIZE thumbnailResolution = new tagSIZE { cx = width, cy = height };
@@ -250,11 +257,6 @@ namespace Ellemex.MediaLibrary
 
                     imageManager.CreateThumbnail(format, thumbnailResolution, 1, 0U, 0U, stream);
                     stream.DetachOriginal();
-                }
-
-                if (targetStream == null)
-                {
-                    throw new ArgumentNullException("targetStream");
                 }
 
                 targetStream.Position = 0;
