@@ -65,6 +65,8 @@ namespace Ellemex.MediaLibrary
             {
                 INMImageManager mgr = null;
                 INMImageOperationList opList = null;
+                Stream fileStream = null;
+                StreamAdapter fileAdapter = null;
 
                 try
                 {
@@ -75,9 +77,10 @@ namespace Ellemex.MediaLibrary
                         options = 6;
                     }
                     
-                    Stream fileStream = new FileStream(imagePath, FileMode.Open, FileAccess.Read);
+                    fileStream = new FileStream(imagePath, FileMode.Open, FileAccess.Read);
                     if(fileStream != null){
-                        ImageFactory.OpenImage(null, new StreamAdapter(fileStream), options, out error, out mgr);
+                        fileAdapter = new StreamAdapter(fileStream);
+                        ImageFactory.OpenImage(null, fileAdapter, options, out error, out mgr);
                     }
 
                     opList = mgr.OperationList;
@@ -131,6 +134,16 @@ namespace Ellemex.MediaLibrary
                     if (mgr != null && Marshal.IsComObject(mgr))
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(mgr);
+                    }
+
+                    if (fileAdapter != null)
+                    {
+                        fileAdapter.Dispose();
+                    }
+
+                    if (fileStream != null)
+                    {
+                        fileStream.Dispose();
                     }
                 }
             }
