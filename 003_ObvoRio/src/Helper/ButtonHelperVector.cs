@@ -163,7 +163,7 @@ namespace ObvoRio.Helper
             return (Style)obj.GetValue(ButtonIconDisabledProperty);
         }
 
-        public static void SetButtonIconDisabled(DependencyObject obj, ImageSource value)
+        public static void SetButtonIconDisabled(DependencyObject obj, Style value)
         {
             if (obj == null)
             {
@@ -196,7 +196,7 @@ namespace ObvoRio.Helper
 
 
         public static readonly DependencyProperty ButtonIconCheckedProperty =
-            DependencyProperty.RegisterAttached("ButtonIconChecked", typeof(ImageSource),
+            DependencyProperty.RegisterAttached("ButtonIconChecked", typeof(Style),
             typeof(ButtonHelperVector), new UIPropertyMetadata(null, ButtonIconCheckedChanged));
 
         public static Style GetButtonIconChecked(DependencyObject obj)
@@ -208,7 +208,7 @@ namespace ObvoRio.Helper
             return (Style)obj.GetValue(ButtonIconCheckedProperty);
         }
 
-        public static void SetButtonIconChecked(DependencyObject obj, ImageSource value)
+        public static void SetButtonIconChecked(DependencyObject obj, Style value)
         {
             if (obj == null)
             {
