@@ -50,7 +50,7 @@ namespace ObvoRio.Helper
                             typeName => !string.IsNullOrEmpty(typeName)).Select(assembly.GetType).ToArray();
                     if (!string.IsNullOrWhiteSpace(filter))
                     {
-                        types = types.Where(type=>type.FullName.Contains(filter));
+                        types = types.Where(type=>type == null || type.FullName.Contains(filter));
                     }
                     return new TypeCatalog(types);
                 }
