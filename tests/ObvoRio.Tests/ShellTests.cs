@@ -138,7 +138,7 @@ namespace ObvoRio.Tests
             CompositionHelper.Default.SatisfyImports(importing);
             Assert.NotNull(importing.Part);
 
-            Assert.Throws<ArgumentException>(() => CompositionHelper.Default.SatisfyImports(new ExportedPart()));
+            CompositionHelper.Default.SatisfyImports(new ExportedPart()); // a part with exports of its own takes the object overload
         }
 
         [Fact]

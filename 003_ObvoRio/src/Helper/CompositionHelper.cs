@@ -177,7 +177,7 @@ namespace ObvoRio.Helper
                 throw new ArgumentNullException("attributedPart");
             }
 
-            SatisfyImports(AttributedModelServices.CreatePart(attributedPart));
+            AttributedModelServices.SatisfyImportsOnce(Container, attributedPart);
         }
 
         /// <summary>
