@@ -230,6 +230,16 @@ namespace ObvoRio.Helper
                      {
                          descriptor.RemoveValueChanged(d, PlacementTarget_ValueChanged);
                      };
+
+                    source.Loaded += (s, args) =>
+                     {
+                         if (GetProvideDataContext(d))
+                         {
+                             descriptor.RemoveValueChanged(d, PlacementTarget_ValueChanged);
+                             descriptor.AddValueChanged(d, PlacementTarget_ValueChanged);
+                             PlacementTarget_ValueChanged(d, EventArgs.Empty);
+                         }
+                     };
                 }
             }
             else
