@@ -105,8 +105,8 @@ namespace ObvoRio.Helper
 
             foreach (string prop in splitProperties)
             {
-                x = x.GetType().GetProperty(prop).GetValue(x, null);
-                y = y.GetType().GetProperty(prop).GetValue(y, null);
+                x = (null == x) ? null : x.GetType().GetProperty(prop).GetValue(x, null);
+                y = (null == y) ? null : y.GetType().GetProperty(prop).GetValue(y, null);
             }
 
             return this.SortColumn(sortDescription.PropertyName, sortDescription.Direction == ListSortDirection.Ascending, x, y);
