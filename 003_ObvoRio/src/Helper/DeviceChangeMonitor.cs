@@ -162,7 +162,7 @@ namespace ObvoRio.Helper
                             lpscne.Recursively = true;
                             shellChangeNotifyId = NativeMethods.SHChangeNotifyRegister(hwndSource.Handle, NativeMethods.SHCNF.SHCNF_TYPE, (NativeMethods.SHCNE)uint.MaxValue, NativeMethods.WM_SHELLNOTIFY, 1, ref lpscne);
                             
-                            Marshal.FreeHGlobal(desktopPIDL);
+                            Marshal.FreeCoTaskMem(desktopPIDL);
                         }
                     }));
             }            
@@ -217,7 +217,11 @@ namespace ObvoRio.Helper
                         break;
 
                     case NativeMethods.DBT_DEVICEQUERYREMOVE:
-                        return ReportQueryRemoveDevice(lParam);
+                        {
+                            IntPtr queryResult = ReportQueryRemoveDevice(lParam);
+                            handled = queryResult != IntPtr.Zero;
+                            return queryResult;
+                        }
 
                     case NativeMethods.DBT_CUSTOMEVENT:
                         ReportCustomEvent(lParam);
