@@ -573,6 +573,11 @@ namespace ObvoRio.Helper
         private DispatcherTimer pauseTimer;
         private void pauseTimer_Tick(object sender, EventArgs e)
         {
+            DispatcherTimer tickingTimer = sender as DispatcherTimer;
+            if (tickingTimer != null)
+            {
+                tickingTimer.Stop();
+            }
             if (pauseTimer != null)
             {
                 pauseTimer.Stop();
@@ -805,7 +810,7 @@ namespace ObvoRio.Helper
                     else if (this.repeatType == Helper.RepeatType.Title)
                     {
                         if (MediaPlayer.Titles.Count > 0 && MediaPlayer.CurrentTitleNumber != RepeatTitle ||
-                            MediaPlayer.CurrentChapterNumber == MediaPlayer.Titles[MediaPlayer.Titles.Count - 1].Chapters.Count - 1 &&
+                            MediaPlayer.CurrentChapterNumber == CurrentChaptersCount - 1 &&
                                 ((((PlaybackLibrary.PlaybackBuilder)MediaPlayer).Duration -
                                 ((PlaybackLibrary.PlaybackBuilder)MediaPlayer).Position).TotalSeconds < 1))
                         {
@@ -1003,7 +1008,7 @@ namespace ObvoRio.Helper
                         lastPosition = 0;
                     }
                 }
-                if ((originState == MediaPlayerState.Undefined || originState == MediaPlayerState.Playing) && newState == MediaPlayerState.Stopped)
+                if ((originState == MediaPlayerState.Undefined || originState == MediaPlayerState.Playing || originState == MediaPlayerState.Paused) && newState == MediaPlayerState.Stopped)
                 {
                     lastPosition = -2;
                     OnItemFinished();
