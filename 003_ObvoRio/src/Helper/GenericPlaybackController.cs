@@ -597,6 +597,10 @@ namespace ObvoRio.Helper
             {
                 Trace.TraceWarning("current item is null, cannot set error state!");
             }
+            else if (e.RefersToCurrentItem)
+            {
+                this.CurrentItem.SetErrorState(errorState);
+            }
 
             OnPlaybackFailedPrePropagate(e);
 
@@ -1277,7 +1281,7 @@ namespace ObvoRio.Helper
 
         private void TryCloseBusyDialog()
         {
-            if (Interlocked.Decrement(ref referenceOfBusyDialog) == 0)
+            if (referenceOfBusyDialog > 0 && Interlocked.Decrement(ref referenceOfBusyDialog) == 0)
             {
                 if (busyDialog != null)
                 {
