@@ -347,7 +347,7 @@ namespace ObvoRio.Helper
 		{
 			get
 			{
-				if ((IsPlaying == true) && (Duration.Milliseconds > 0 || Position.Milliseconds > 0))
+				if ((IsPlaying == true) && (Duration.TotalMilliseconds > 0 || Position.TotalMilliseconds > 0))
                 {
                     return !IsInErrorState;
                 }
@@ -696,8 +696,7 @@ namespace ObvoRio.Helper
 
 			var instance = sender as PlaybackController;
 			var uiMediaItem = e.NewValue as IUIMediaItem;
-			if(uiMediaItem != null)
-			    instance.currentThumbnail = uiMediaItem.Thumbnail;
+			instance.currentThumbnail = uiMediaItem != null ? uiMediaItem.Thumbnail : null;
 		    instance.ReportPropertyChanged("CurrentThumbnail");
 
 		}
