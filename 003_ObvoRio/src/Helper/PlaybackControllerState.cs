@@ -36,6 +36,7 @@ namespace ObvoRio.Helper
 			Position = controller.Position;
 			IsShuffleActive = controller.IsShuffleActive;
 			IsRepeatActive = controller.IsRepeatActive;
+			RepeatMode = controller.RepeatMode;
 		}
 
 		protected PlaybackControllerState()
