@@ -18,6 +18,9 @@ namespace ObvoRio.Helper
 {
     public static class SliderSeekingHelper
     {
+        // Set when the track release handler has already seeked for the current mouse-up.
+        private static bool _seekHandledByTrack;
+
         #region Controller
 
         public static PlaybackController GetController(DependencyObject obj)
@@ -129,6 +132,7 @@ namespace ObvoRio.Helper
                 // playback resumes.
                 controller.StartToSeeking();
                 controller.Play();
+                _seekHandledByTrack = true;
                 //GAnalytics
                 GAnalyticsHelper.TrackLevelTwoEvent(
                     "Main screen",
@@ -145,6 +149,12 @@ namespace ObvoRio.Helper
         private static void MediaPlayerTimeSlider_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             Slider slider = (Slider)sender;
+
+            if (_seekHandledByTrack)
+            {
+                _seekHandledByTrack = false;
+                return;
+            }
 
             if (slider != null)
             {
