@@ -28,8 +28,17 @@ namespace ObvoRio.Helper
                 if (len > 0)
                 {
                     var inBuffer = new byte[len];
-                    ioStream.Read(inBuffer, 0, len);
-                    return streamEncoding.GetString(inBuffer);
+                    int read = 0;
+                    while (read < len)
+                    {
+                        int n = ioStream.Read(inBuffer, read, len - read);
+                        if (n <= 0)
+                        {
+                            break;
+                        }
+                        read += n;
+                    }
+                    return streamEncoding.GetString(inBuffer, 0, read);
                 }
                 else
                 {
@@ -51,13 +60,17 @@ namespace ObvoRio.Helper
                 int len = outBuffer.Length;
                 if (len > UInt16.MaxValue)
                 {
-                    len = (int)UInt16.MaxValue;
+                    len = (int)UInt16.MaxValue - 1;
+                    if (char.IsHighSurrogate(outString[len / 2 - 1]))
+                    {
+                        len -= 2;
+                    }
                 }
                 ioStream.WriteByte((byte)(len / 256));
                 ioStream.WriteByte((byte)(len & 255));
                 ioStream.Write(outBuffer, 0, len);
                 ioStream.Flush();
-                return outBuffer.Length + 2;
+                return len + 2;
             }
             catch (Exception ex)
             {
