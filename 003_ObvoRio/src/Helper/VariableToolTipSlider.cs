@@ -19,6 +19,7 @@ namespace ObvoRio.Helper
                            typeof(int), typeof(VariableToolTipSlider), new UIPropertyMetadata(50));
         private double moveDuringSnap;
         private bool sliderBusy = false;
+        private int snapGeneration;
 
         protected override void OnThumbDragStarted(DragStartedEventArgs e)
         {
@@ -124,12 +125,17 @@ namespace ObvoRio.Helper
                             this.isSnapped = true;
                             this.moveDuringSnap = 0.0;
                             int snapDelay = this.SnapDelay;
+                            int generation = ++this.snapGeneration;
                             this.Value = this.SnapValue;
                             base.OnValueChanged(oldValue, this.SnapValue);
                             SimpleTaskThreadPool.QueueUserWorkItem(new Action(() =>
                             {
                                 SimpleTaskThreadPool.WaitTimeoutOrAppClosing(snapDelay);
-                                this.isSnapped = false;
+                                this.Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    if (generation == this.snapGeneration)
+                                        this.isSnapped = false;
+                                }));
                             }));
                         }
                         else
