@@ -60,11 +60,16 @@ namespace ObvoRio.Helper
         {
             try
             {
+                string tempFile = file + ".tmp";
+                xmlDocument.Save(tempFile);
                 if (System.IO.File.Exists(file))
                 {
-                    System.IO.File.Delete(file);
+                    System.IO.File.Replace(tempFile, file, null);
                 }
-                xmlDocument.Save(file);
+                else
+                {
+                    System.IO.File.Move(tempFile, file);
+                }
             }
             catch (Exception ex)
             {
