@@ -178,6 +178,9 @@ namespace ObvoRio
 
                 main.mainViewBorder.Child = viewTmp;
                 main.CurrentView = viewTmp;
+                IViewCommon viewCommon = viewTmp as IViewCommon;
+                if (viewCommon != null)
+                    CurrentViewType = viewCommon.CurrentViewType;
             }
         }
 
@@ -201,6 +204,10 @@ namespace ObvoRio
                 }
                 else
                 {
+                    if (viewTmp is IDisposable)
+                    {
+                        (viewTmp as IDisposable).Dispose();
+                    }
                     viewTmp = null;
                     viewCommon = null;
                 }
@@ -209,7 +216,13 @@ namespace ObvoRio
             if (viewTmp != null && viewCommon != null)
             {
                 MainWindow main = (MainWindow)Application.Current.MainWindow;
+                UIElement currentView = main.mainViewBorder.Child;
+                if (currentView is IDisposable)
+                {
+                    (currentView as IDisposable).Dispose();
+                }
                 main.mainViewBorder.Child = viewTmp;
+                main.CurrentView = viewTmp;
 
                 IViewCommon viewConmon = viewTmp as IViewCommon;
                 if (viewConmon != null)
