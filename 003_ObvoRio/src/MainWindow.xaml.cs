@@ -97,7 +97,7 @@ namespace ObvoRio
 
         public static readonly DependencyProperty IsUpdateAvailableProperty =
             DependencyProperty.Register("IsUpdateAvailable", typeof(bool), typeof(MainWindow),
-                                        new UIPropertyMetadata(IsZooming_Changed));
+                                        new UIPropertyMetadata(false));
 
         public static event EventHandler LoadingCompleted;
 
@@ -755,7 +755,7 @@ namespace ObvoRio
                     mmi.ptMaxPosition.y = Math.Abs(currentScreen.WorkingArea.Top - currentScreen.Bounds.Top);
 
                     mmi.ptMaxSize.x -= diffValue;
-                    mmi.ptMaxSize.y -= diffValue;
+                    mmi.ptMaxSize.y -= mmi.ptMaxSize.y - primaryScreen.WorkingArea.Height;
 
                 }
             }
@@ -1180,6 +1180,12 @@ namespace ObvoRio
 
         void Process_Exited(object sender, EventArgs e)
         {
+            var exitedProcess = sender as Process;
+            if (exitedProcess != null)
+            {
+                exitedProcess.Exited -= Process_Exited;
+                exitedProcess.Dispose();
+            }
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
                 CommonSettings.Instance.Reload();
