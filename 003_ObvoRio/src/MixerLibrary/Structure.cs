@@ -202,7 +202,7 @@ namespace ObvoRio.MixerLibrary
         /// <summary>
         /// Value of a Boolean control.
         /// </summary>
-        private uint fValue;   
+        public uint fValue;   
     }
 
     /// <summary>
@@ -325,15 +325,23 @@ namespace ObvoRio.MixerLibrary
     /// <summary>
     /// Structure defining mixer control metrics.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
+    [StructLayout(LayoutKind.Explicit)]
     public struct MIXERCONTROL_METRICS { 
+        [FieldOffset(0)]
         uint cSteps;
+        [FieldOffset(0)]
         uint cbCustomData;
+        [FieldOffset(0)]
         uint dwReserved1;
+        [FieldOffset(4)]
         uint dwReserved2;
+        [FieldOffset(8)]
         uint dwReserved3;
+        [FieldOffset(12)]
         uint dwReserved4;
+        [FieldOffset(16)]
         uint dwReserved5;
+        [FieldOffset(20)]
         uint dwReserved6;
     }
 
