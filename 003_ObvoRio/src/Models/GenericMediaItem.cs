@@ -79,7 +79,7 @@ namespace ObvoRio.Models
         {
             if (thumbnail != null)
             {
-                this.thumbnail = thumbnail;
+                Thumbnail = thumbnail;
             }
         }
 
