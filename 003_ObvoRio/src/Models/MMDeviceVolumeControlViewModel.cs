@@ -84,7 +84,7 @@ namespace ObvoRio.Models
 
         public double MinVolume => 0.0;
 
-        public double VolumePercentage => Math.Min(100.0, Math.Max(0.0, Volume * 100.0 / MaxVolume));
+        public double VolumePercentage => MaxVolume > 0.0 ? Math.Min(100.0, Math.Max(0.0, Volume * 100.0 / MaxVolume)) : 0.0;
 
         public void ReinitializeMixers(string deviceName)
         {
