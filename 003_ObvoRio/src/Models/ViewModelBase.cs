@@ -18,11 +18,14 @@ namespace ObvoRio.Models
         // This property is only used for debugging purposes
         private DependencyProperty[] attachedDependencyProperties = new DependencyProperty[0];
 
+        private readonly ExitEventHandler exitHandler;
+
         protected ViewModelBase()
         {
             propertyInfos = GetType().GetProperties(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
 
-            Application.Current.Exit += (o, e) => Dispose();
+            exitHandler = (o, e) => Dispose();
+            Application.Current.Exit += exitHandler;
         }
 
         // This method finds all accessable dependency properties which are declared
@@ -230,6 +233,11 @@ namespace ObvoRio.Models
         /// </summary>
         public virtual void Dispose()
         {
+            if (Application.Current != null)
+            {
+                Application.Current.Exit -= exitHandler;
+            }
+
             Dispose(true);
 
             // increase the chance of running the destructor
