@@ -42,8 +42,9 @@ namespace ObvoRio
                         return false;
                     }
                 }
+                return true;
             }
-            return true;
+            return false;
         }
         #endregion
 
@@ -126,8 +127,8 @@ namespace ObvoRio
             RegistryKey registryKey;
             try
             {
-                RegistryKey registryKey2 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
-                registryKey = registryKey2.OpenSubKey(subKey, false);
+                using (RegistryKey registryKey2 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+                using (registryKey = registryKey2.OpenSubKey(subKey, false))
                 if (registryKey != null)
                 {
                     string[] valueNames = registryKey.GetValueNames();
