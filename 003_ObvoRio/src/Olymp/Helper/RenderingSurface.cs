@@ -123,6 +123,12 @@ namespace Olymp.Helper
         {
             if (disposing)
             {
+                Panel panel = this.renderTarget?.Parent as Panel;
+                if (panel != null)
+                {
+                    panel.SizeChanged -= new SizeChangedEventHandler(this.renderingPanel_SizeChanged);
+                    panel.Children.Remove(this.renderTarget);
+                }
                 IDisposable disposable = this.renderTarget as IDisposable;
                 if (disposable != null)
                 {
