@@ -46,7 +46,7 @@ namespace ObvoRio
                         Directory.CreateDirectory(dir);
                     }
 
-                    string dir2020 = roaming + @"\Ellemex2020";
+                    string dir2020 = dir + @"\Ellemex2020";
                     if (!Directory.Exists(dir2020))
                     {
                         Directory.CreateDirectory(dir2020);
