@@ -417,7 +417,6 @@ namespace ObvoRio.Playback
                         remixSettings.DownmixMode = "NMPC.Settings.Value.Downmix.Mode.Default..{A4FFF17F-5948-4bff-9921-D88E6993DCA9}";
                         remixSettings.UpmixMode = "NMPC.Settings.Value.Upmix.Mode.Default..{8C5381D4-CAC4-44df-B2DA-CC0F1A7BD73F}";
                     }
-                    Marshal.ReleaseComObject(adv);
                     adv = null;
                     break;
             }
@@ -511,8 +510,8 @@ namespace ObvoRio.Playback
                 {
                     speed = playbackSpeed.GetCurrentPlaybackSpeed();
                     Marshal.ReleaseComObject(playbackSpeed);
+                    Result = true;
                 }
-                Result = true;
             }
             catch (Exception exception)
             {
@@ -955,7 +954,12 @@ namespace ObvoRio.Playback
                         subpictureElements.GetCurrentElement() >= 0 && subpictureElements.GetElementState(subpictureElements.GetCurrentElement()))
                     {
                         subpictureElements.SetElementState(subpictureElements.GetCurrentElement(), false);
-                        return !subpictureElements.GetElementState(subpictureElements.GetCurrentElement());
+                        bool subpictureOff = !subpictureElements.GetElementState(subpictureElements.GetCurrentElement());
+                        Marshal.ReleaseComObject(subpictureElements);
+                        subpictureElements = null;
+                        Marshal.ReleaseComObject(provider);
+                        provider = null;
+                        return subpictureOff;
                     }
                 }
                 catch (Exception exception)
