@@ -432,7 +432,11 @@ namespace ObvoRio.Playback
                     do
                     {
                         playerState = this.neMFPlayer.GetState();
-                    } while (playerState != PlayerState.Opened);
+                    } while (playerState != PlayerState.Opened && !isFaied);
+                    if (isFaied)
+                    {
+                        return;
+                    }
                     this.neMFPlayer.Play();
                     this.neMFPlayer.SetRate(1.0f);
                 }
@@ -1372,9 +1376,9 @@ namespace ObvoRio.Playback
                 }
                 if (postUpdatePositionActionQueue.Count > 0)
                 {
-                    foreach (var action in postUpdatePositionActionQueue)
+                    while (postUpdatePositionActionQueue.Count > 0)
                     {
-                        action.Invoke();
+                        postUpdatePositionActionQueue.Dequeue().Invoke();
                     }
                     this.postUpdatePositionActionQueue.Clear();
                 }
@@ -1469,6 +1473,7 @@ namespace ObvoRio.Playback
             {
                 this.threadEventsLog.StopFailed = DateTime.Now;
                 MHStackTrace.Instance.Trace(ex);
+                if (stopEvent != null) stopEvent.Set();
             }
         }
 
