@@ -127,7 +127,7 @@ namespace ObvoRio.Playback
         {
             string message = FormatTitle("Setup duration in ms");
 
-            var longestFirst = threads.ToIndexedValues().OrderBy(thread => thread.Value.GetSetupDuration());
+            var longestFirst = threads.ToIndexedValues().OrderByDescending(thread => thread.Value.GetSetupDuration());
             foreach (var longestRunningThread in longestFirst)
             {
                 message += FormatEventEntry(longestRunningThread.Value.Identifier, longestRunningThread.Key,
@@ -143,7 +143,7 @@ namespace ObvoRio.Playback
         {
             string message = FormatTitle("Stop duration in ms");
 
-            var longestFirst = threads.ToIndexedValues().OrderBy(thread => thread.Value.GetStopDuration());
+            var longestFirst = threads.ToIndexedValues().OrderByDescending(thread => thread.Value.GetStopDuration());
             foreach (var longestRunningThread in longestFirst)
             {
                 message += FormatEventEntry(longestRunningThread.Value.Identifier, longestRunningThread.Key,
@@ -157,7 +157,7 @@ namespace ObvoRio.Playback
         {
             string message = FormatTitle("Dispose duration in ms (includes Stop Duration)");
 
-            var longestFirst = threads.ToIndexedValues().OrderBy(thread => thread.Value.GetDisposeDuration());
+            var longestFirst = threads.ToIndexedValues().OrderByDescending(thread => thread.Value.GetDisposeDuration());
             foreach (var longestRunningThread in longestFirst)
             {
                 message += FormatEventEntry(longestRunningThread.Value.Identifier, longestRunningThread.Key,
