@@ -739,10 +739,10 @@ namespace ObvoRio.Playback
         public void SetDynamicRangeControl(string mode, int level)
         {
             IPlaybackThread pbThread = this.playbackThread;
+            this.compressionLevel = level;
+            this.dynamicRangeControl = mode;
             if (pbThread != null)
             {
-                this.compressionLevel = level;
-                this.dynamicRangeControl = mode;
                 pbThread.SetDynamicRangeControl(mode, this.compressionLevel);
             }
         }
@@ -750,9 +750,9 @@ namespace ObvoRio.Playback
         public void SetAudioOutputMode(AudioOutputMode mode)
         {
             IPlaybackThread pbThread = this.playbackThread;
+            this.audioOutputMode = mode;
             if (pbThread != null)
             {
-                this.audioOutputMode = mode;
                 pbThread.SetAudioOutputMode(mode);
             }
         }
@@ -760,9 +760,9 @@ namespace ObvoRio.Playback
         public void SetAudioPostProcessing(bool isDisabled)
         {
             IPlaybackThread pbThread = this.playbackThread;
+            this.isAudioPostProcessingDisabled = isDisabled;
             if (pbThread != null)
             {
-                this.isAudioPostProcessingDisabled = isDisabled;
                 pbThread.SetAudioPostProcessing(isDisabled);
             }
         }
@@ -1073,7 +1073,7 @@ namespace ObvoRio.Playback
                     }
 
                     this.Stop();
-                    this.Reset(renderThread, MediaPlayerState.Error);
+                    this.Reset(null, MediaPlayerState.Error);
                 }
 
                 return;
@@ -1493,7 +1493,7 @@ namespace ObvoRio.Playback
         /// <returns></returns>
         public bool HasExternalSubtitles()
         {
-            return this.Subtitles.Count - 1 > this.playbackThread.MainSubtitleCount;
+            return this.Subtitles.Count - 2 > this.playbackThread.MainSubtitleCount;
         }
 
         private void SelecSubtitle(IPlaybackThread sender, Int32 index)
