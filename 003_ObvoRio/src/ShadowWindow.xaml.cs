@@ -43,6 +43,7 @@ namespace ObvoRio
 
         protected override void OnActivated(EventArgs e)
         {
+            base.OnActivated(e);
             if (targetWindow != null)
                 targetWindow.Activate();
             CorrectZOrder();
@@ -83,6 +84,7 @@ namespace ObvoRio
                 targetWindow.Closing -= new CancelEventHandler(targetWindow_Closing);
                 targetWindow.StateChanged -= new EventHandler(targetWindow_StateChanged);
                 targetWindow.Activated -= new EventHandler(targetWindow_Activated);
+                targetWindow.Deactivated -= new EventHandler(targetWindow_Activated);
             }
         }
 
