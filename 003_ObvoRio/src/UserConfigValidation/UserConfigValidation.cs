@@ -199,8 +199,9 @@ namespace UserConfigValidation
 					}
 
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
+					MHStackTrace.Instance.Trace(e);
 				}
                 
                 UpgradeWindowConfig();
@@ -231,8 +232,9 @@ namespace UserConfigValidation
 						WriteCommonSettings(userSettings, commonSettings);
 					}
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
+					MHStackTrace.Instance.Trace(e);
 				}
                 if (!IsCommonSettingFolderExisted)
                     UpgradeWindowConfig();
@@ -361,7 +363,7 @@ namespace UserConfigValidation
                         case "Volume":
                             if (value.IsNullOrEmpty())
                                 break;
-                            CommonSettings.Instance.Volume = double.Parse(value);
+                            CommonSettings.Instance.Volume = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                             break;
                         case "PlayerHardwareAcceleration":
                             Settings.Default.PlayerHardwareAcceleration = value == "True" ? true : false;
@@ -396,7 +398,7 @@ namespace UserConfigValidation
                         case "CompressionLevel":
                             if (value.IsNullOrEmpty())
                                 break;
-                            Settings.Default.CompressionLevel = double.Parse(value);
+                            Settings.Default.CompressionLevel = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                             break;
                         case "PlayerDeinterlacingMode":
                             Settings.Default.PlayerDeinterlacingMode = (PlayerDeinterlacingMode)Enum.Parse(typeof(PlayerDeinterlacingMode), value, true);
@@ -488,7 +490,7 @@ namespace UserConfigValidation
                             case "Volume":
                                 if (value.IsNullOrEmpty())
                                     break;
-                                CommonSettings.Instance.Volume = double.Parse(value);
+                                CommonSettings.Instance.Volume = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                                 break;
                             case "Language":
                                 CommonSettings.Instance.Language = (Language)Enum.Parse(typeof(Language), value, true);
