@@ -283,7 +283,7 @@ namespace ObvoRio.ViewModels
 
                 DiscPlaybackController pbController = (DiscPlaybackController)ViewModel.Controller;
 
-                return pbController.DriveRegionCounter > 0;
+                return pbController != null && pbController.DriveRegionCounter > 0;
             }
 
         }
@@ -715,6 +715,7 @@ namespace ObvoRio.ViewModels
                 regionCodeErrorDialog = new DiscRegionCodeErrorDialog();
                 regionCodeErrorDialog.Owner = Application.Current.FindActiveWindow();
                 regionCodeErrorDialog.ShowDialog();
+                regionCodeErrorDialog = null;
             }
         }
 
