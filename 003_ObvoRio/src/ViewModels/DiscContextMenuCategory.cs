@@ -168,7 +168,7 @@ namespace ObvoRio.ViewModels
 
                 if ( cat.currentItem != subItem ) {
                     if ( cat.currentItem != null ) {
-                        cat.currentItem.IsActiveItem = isActive;
+                        cat.currentItem.IsActiveItem = false;
 
                         cat.currentItem = null;
                     }
