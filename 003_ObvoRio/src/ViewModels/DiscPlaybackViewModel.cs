@@ -1558,7 +1558,7 @@ namespace ObvoRio.ViewModels
             }
             int count = playbackController.Subtitles.Count;
             int index = playbackController.CurrentSubtitleIndex + 1;
-            if (index < count - 1)
+            if (index < count)
             {
                 playbackController.SelectSubtitle(index);
             }
@@ -2270,7 +2270,7 @@ namespace ObvoRio.ViewModels
         {
             try
             {
-                RegistryKey testRegistryKey = Registry.CurrentUser.OpenSubKey("Software\\Ellemex\\ObvoRio\\");
+                using (RegistryKey testRegistryKey = Registry.CurrentUser.OpenSubKey("Software\\Ellemex\\ObvoRio\\"))
                 if (testRegistryKey != null)
                 {
                     object result = testRegistryKey.GetValue("UserRated");
@@ -2311,7 +2311,7 @@ namespace ObvoRio.ViewModels
         {
             try
             {
-                RegistryKey testRegistryKey = Registry.CurrentUser.OpenSubKey("Software\\Ellemex\\ObvoRio\\");
+                using (RegistryKey testRegistryKey = Registry.CurrentUser.OpenSubKey("Software\\Ellemex\\ObvoRio\\"))
                 if (testRegistryKey != null)
                 {
                     object result = testRegistryKey.GetValue("PlaybackTime");
@@ -2351,7 +2351,7 @@ namespace ObvoRio.ViewModels
         {
             try
             {
-                RegistryKey testRegistryKey = Registry.CurrentUser.OpenSubKey("Software\\Ellemex\\ObvoRio\\");
+                using (RegistryKey testRegistryKey = Registry.CurrentUser.OpenSubKey("Software\\Ellemex\\ObvoRio\\"))
                 if (testRegistryKey != null)
                 {
                     object result = testRegistryKey.GetValue("ShowTime");
@@ -2442,6 +2442,11 @@ namespace ObvoRio.ViewModels
             {
                 DeviceAdapter.DeviceRemoved -= this.DeviceAdapter_DeviceRemoved;
                 Settings.Default.PropertyChanged -= this.settings_PropertyChanged;
+                PowerManagement.SystemSuspending -= this.PowerManagement_SystemSuspending;
+                if (EllemexApplication.Current != null && EllemexApplication.Current.MainWindow != null)
+                {
+                    EllemexApplication.Current.MainWindow.Closing -= this.MainWindow_Closing;
+                }
                 if (this.playbackController != null)
                 {
                     this.playbackController.PropertyChanged -= this.playbackController_PropertyChanged;
