@@ -848,6 +848,7 @@ namespace ObvoRio.ViewModels
                     {
                         ((VideoPlaybackController)this.Controller).RepeatOffCommand.Execute(param);
                         CurrentPlaybackController.RepeatMode = PlaylistRepeatMode.None;
+                        RepeatModes.MoveCurrentTo(VideoPlaybackRepeatMode.None);
                         ReportPropertyChanged("RepeatMode");
                     }
                 };
@@ -868,6 +869,7 @@ namespace ObvoRio.ViewModels
                     {
                         ((VideoPlaybackController)this.Controller).RepeatACommand.Execute(param);
                         CurrentPlaybackController.RepeatMode = PlaylistRepeatMode.None;
+                        RepeatModes.MoveCurrentTo(VideoPlaybackRepeatMode.None);
                         ReportPropertyChanged("RepeatMode");
                     }
                 };
@@ -888,6 +890,7 @@ namespace ObvoRio.ViewModels
                     {
                         ((VideoPlaybackController)this.Controller).RepeatBCommand.Execute(param);
                         CurrentPlaybackController.RepeatMode = PlaylistRepeatMode.None;
+                        RepeatModes.MoveCurrentTo(VideoPlaybackRepeatMode.None);
                         ReportPropertyChanged("RepeatMode");
                     }
                 };
@@ -908,6 +911,7 @@ namespace ObvoRio.ViewModels
                     {
                         ((VideoPlaybackController)this.Controller).RepeatChapterCommand.Execute(param);
                         CurrentPlaybackController.RepeatMode = PlaylistRepeatMode.SingleFile;
+                        RepeatModes.MoveCurrentTo(VideoPlaybackRepeatMode.SingleFile);
                         ReportPropertyChanged("RepeatMode");
                     }
                 };
@@ -928,6 +932,7 @@ namespace ObvoRio.ViewModels
                     {
                         ((VideoPlaybackController)this.Controller).RepeatTitleCommand.Execute(param);
                         CurrentPlaybackController.RepeatMode = PlaylistRepeatMode.All;
+                        RepeatModes.MoveCurrentTo(VideoPlaybackRepeatMode.All);
                         ReportPropertyChanged("RepeatMode");
                     }
                 };
