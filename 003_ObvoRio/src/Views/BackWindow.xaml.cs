@@ -27,8 +27,8 @@ namespace ObvoRio.Views
             if (isFullScreen)
             {
                 var screen = System.Windows.Forms.Screen.FromHandle(Application.Current.MainWindow.GetHandle()).Bounds;
-                this.Left = 0;
-                this.Top = 0;
+                this.Left = DpiHelpers.ConvertPixelToDIU(screen.Left);
+                this.Top = DpiHelpers.ConvertPixelToDIU(screen.Top);
                 this.Width = DpiHelpers.ConvertPixelToDIU(screen.Width);
             }
 
@@ -54,7 +54,7 @@ namespace ObvoRio.Views
 
                 this.Left = NativeMethods.ConvertPixelToDIU((int)rect.Left);
                 this.Top = NativeMethods.ConvertPixelToDIU((int)rect.Top) + 80;
-                this.Width = NativeMethods.ConvertPixelToDIU((int)Owner.Width);
+                this.Width = Owner.Width;
             }
 
             Owner.SizeChanged += owner_SizeChanged;
