@@ -85,8 +85,11 @@ namespace ObvoRio.Views
       {
         ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
       }
-      Owner.LocationChanged -= Owner_LocationChanged;
-      Owner.SizeChanged -= Owner_SizeChanged;
+      if (Owner != null)
+      {
+        Owner.LocationChanged -= Owner_LocationChanged;
+        Owner.SizeChanged -= Owner_SizeChanged;
+      }
     }
 
     /// <summary>
@@ -158,14 +161,11 @@ namespace ObvoRio.Views
     }
 
     /// <summary>
-    /// Follows the owner using its DIU position, with the same vertical offset as
-    /// UpdateWindowPosition but no 5-unit left inset. An owner at Top 100 and 1000 high gives Top =
-    /// 100 + 80 + 800 × 0.1 = 260.
+    /// Follows the owner with the same placement as UpdateWindowPosition.
     /// </summary>
     private void Owner_LocationChanged(object sender, EventArgs e)
     {
-      Left = Owner.Left;
-      Top = Owner.Top + 80 + (Owner.Height - 200) * 0.1;
+      UpdateWindowPosition();
     }
 
     /// <summary>
@@ -220,6 +220,8 @@ namespace ObvoRio.Views
           throw new ArgumentNullException("e");
         }
         e.Handled = true;
+        lastClickTime = DateTime.MinValue;
+        return;
       }
       lastClickTime = DateTime.Now;
     }
@@ -229,6 +231,7 @@ namespace ObvoRio.Views
     /// </summary>
     protected override void OnClosing(CancelEventArgs e)
     {
+      base.OnClosing(e);
       if (ViewModel != null)
       {
         ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
