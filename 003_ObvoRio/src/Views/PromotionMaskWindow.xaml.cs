@@ -104,7 +104,7 @@ namespace ObvoRio.Views
                 else
                 {
                     Random ran = new Random();
-                    int index = ran.Next(ellemexApplist.Count() - 1);
+                    int index = ran.Next(ellemexApplist.Count());
                     EllemexApp = ellemexApplist[index];
                     ellemexApplist.RemoveAt(index);
                 }
@@ -153,8 +153,7 @@ namespace ObvoRio.Views
 
         private void Owner_LocationChanged(object sender, EventArgs e)
         {
-            Left = Owner.Left;
-            Top = Owner.Top + Owner.Height * 0.2;
+            UpdateWindowPosition();
         }
         private void PromotionUpdate_Tick(object sender, EventArgs e)
         {
@@ -226,6 +225,8 @@ namespace ObvoRio.Views
                     throw new ArgumentNullException("e");
                 }
                 e.Handled = true;
+                lastClickTime = DateTime.MinValue;
+                return;
             }
             lastClickTime = DateTime.Now;
         }
@@ -253,6 +254,7 @@ namespace ObvoRio.Views
         }
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
+            base.OnClosing(e);
         }
 
         protected override void OnClosed(EventArgs e)
