@@ -38,6 +38,8 @@ namespace PlaybackLibrary
 
         private bool canStop;
 
+        private readonly object busyCounterLock = new object();
+
         /// <summary>
         /// Above zero while a playback build or StopCurrentPlayback is running; Playback_Invoke
         /// skips its call in that time instead of waiting.
@@ -300,7 +302,7 @@ namespace PlaybackLibrary
             {
                 // Raised on the UI thread before queuing and lowered on the playback thread in
                 // finally, so Playback_Invoke calls return early for the whole build.
-                this.BusyCounter++;
+                lock (this.busyCounterLock) { this.BusyCounter++; }
                 PlayState = MediaPlayerState.Undefined;
                 UserControl oldRenderWindow = null;
                 // Reading Handle here, on the UI thread, makes sure the window exists before its
@@ -377,7 +379,7 @@ namespace PlaybackLibrary
                         
                         // Lowered before Initialized is raised, so its handlers can use
                         // Playback_Invoke again.
-                        this.BusyCounter--;
+                        lock (this.busyCounterLock) { this.BusyCounter--; }
                         
                         this.OnInitialized();
                     }
@@ -401,12 +403,12 @@ namespace PlaybackLibrary
                     {
                         try
                         {
-                            this.BusyCounter++;
+                            lock (this.busyCounterLock) { this.BusyCounter++; }
                             this.DoStopCurrentPlayback(false);
                         }
                         finally
                         {
-                            this.BusyCounter--;
+                            lock (this.busyCounterLock) { this.BusyCounter--; }
                         }
                     }
                 ));
@@ -669,7 +671,7 @@ namespace PlaybackLibrary
 
         private static void playbackDispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            Trace.TraceError("Caught Unhandled exception: " + e.ToString());
+            Trace.TraceError("Caught Unhandled exception: " + e.Exception.ToString());
         }
 
         protected override void Dispose(bool disposing)
