@@ -922,7 +922,6 @@ namespace PlaybackLibrary
                                     catch (System.Exception exp)
                                     {
                                         MHStackTrace.Instance.Trace(exp);
-                                        continue;
                                     }
                                     string format = elemInfo.Ptr.GetValue(NMPC_ELEMENTINFO_VALUE_TYPE.NMPC_ELEMENTINFO_VALUE_DESCRIPTION) as string;
                                     int channelCount = 2;
@@ -1056,7 +1055,6 @@ namespace PlaybackLibrary
                                     catch (System.Exception exp)
                                     {
                                         MHStackTrace.Instance.Trace(exp);
-                                        continue;
                                     }
                                     item.LanguageId = lang;
                                     item.LanguageExtend = extend;
