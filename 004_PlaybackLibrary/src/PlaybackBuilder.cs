@@ -406,7 +406,10 @@ namespace PlaybackLibrary
                     var player = CurrentPlayer;
                     if (player != null)
                     {
-                        player.EnableSeconderyAudio(isActive);
+                        if (player.EnableSeconderyAudio(isActive))
+                        {
+                            IsSecondaryAudioOn = isActive;
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -900,7 +903,10 @@ namespace PlaybackLibrary
                     var player = CurrentPlayer;
                     if (player != null)
                     {
-                        player.EnableSeconderyVideo(isActive);
+                        if (player.EnableSeconderyVideo(isActive))
+                        {
+                            IsSecondaryVideoOn = isActive;
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -970,7 +976,7 @@ namespace PlaybackLibrary
                     {
                         if (player.SetMute(mute))
                         {
-                            isMuted = mute;
+                            Mute = mute;
                         }
                     }
                 }
@@ -1769,8 +1775,11 @@ namespace PlaybackLibrary
         #region BasicPlaybackEvents
         public void Seek(TimeSpan newPosition, bool paused)
         {
-            toSeekPosition = (long)newPosition.TotalMilliseconds;
-            toSeekPaused = paused;
+            lock (syncRoot)
+            {
+                toSeekPosition = (long)newPosition.TotalMilliseconds;
+                toSeekPaused = paused;
+            }
         }
         private void GetVideoAndAudioInfoTimer_Tick(object sender, EventArgs e)
         {
@@ -1806,6 +1815,10 @@ namespace PlaybackLibrary
                                 // After seek, the video will stuck for a while, and can't play immediately.
                                 // Therefore, if player calls Pause directly, it might be stuck in paused state. A delay of pause is needed.
                                 IsWaitPause = true;
+                                if (pauseTimer != null)
+                                {
+                                    pauseTimer.Stop();
+                                }
                                 pauseTimer = new DispatcherTimer(TimeSpan.FromSeconds(1), DispatcherPriority.Background, pauseTimer_Tick, Dispatcher.CurrentDispatcher);
                                 pauseTimer.Start();
                             }
