@@ -85,6 +85,7 @@ namespace PlaybackLibrary
                 control.Child = RenderWindow;
                 renderTarget = control;
 
+                SystemEvents.DisplaySettingsChanged -= new EventHandler(displaySettingsChanged);
                 SystemEvents.DisplaySettingsChanged += new EventHandler(displaySettingsChanged);
             }
 
@@ -193,7 +194,7 @@ namespace PlaybackLibrary
                 parentPanel.PreviewKeyDown -= new System.Windows.Input.KeyEventHandler(ParentKeyDown);
                 if (parentMouseMove)
                 {
-                    parentPanel.PreviewMouseDown -= new System.Windows.Input.MouseButtonEventHandler(ParentMouseMove);
+                    parentPanel.PreviewMouseMove -= new System.Windows.Input.MouseEventHandler(ParentMouseMove);
                     parentPanel.MouseLeftButtonDown -= new System.Windows.Input.MouseButtonEventHandler(ParentLButtonClk);
                 }
 
@@ -215,7 +216,7 @@ namespace PlaybackLibrary
                 newPanel.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(ParentKeyDown);
                 if (parentMouseMove)
                 {
-                    newPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ParentMouseMove);
+                    newPanel.PreviewMouseMove += new System.Windows.Input.MouseEventHandler(ParentMouseMove);
                     newPanel.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(ParentLButtonClk);
                 }
                 renderTarget.Focus();
