@@ -1,6 +1,6 @@
 /*
  * Describes a title by name, a hidden flag and a read-only list of chapter names, and supports
- * sorting. Two comparison paths exist. Equals and GetHashCode use the name and the chapter list.
+ * sorting. Two comparison paths exist. Equals uses the name and the chapter list; GetHashCode uses the name.
  * The ==, !=, < and > operators go through CompareTo, which looks only at the name and ignores
  * case.
  */
@@ -39,7 +39,7 @@ namespace PlaybackLibrary
 			if (other == null)
 				return false;
 
-			if (other == this)
+			if (ReferenceEquals(other, this))
 				return true;
 
 			return other.TitleName == TitleName 
@@ -49,9 +49,9 @@ namespace PlaybackLibrary
 
 		public override int GetHashCode()
 		{
-			// Combines the chapters collection object's hash with the name's hash. TitleName must
-			// be non-null here, or the call throws NullReferenceException.
-			return this.chapters.GetHashCode() ^ this.TitleName.GetHashCode();
+			// Uses the name's hash only, so titles that Equals treats as equal share a hash. A null
+			// name hashes to 0.
+			return this.TitleName == null ? 0 : this.TitleName.GetHashCode();
 		}
 
 		internal void ReplaceChapters(List<string> newChapters)
