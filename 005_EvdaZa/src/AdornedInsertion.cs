@@ -48,7 +48,7 @@ namespace EvdaZa
                     ShowAdorner(isShow);
                 }
 
-                insertionAdorner.InvalidateVisual();
+                insertionAdorner?.InvalidateVisual();
             }
         }
 
