@@ -86,7 +86,7 @@ namespace EvdaZa
             if (s != null)
             {
                 IList<T> res = new List<T>();
-                string[] ss = s.Split(',');
+                string[] ss = s.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < ss.GetLength(0); i++)
                 {
                     res.Add((T) Enum.Parse(typeof(T), ss[i], true));
