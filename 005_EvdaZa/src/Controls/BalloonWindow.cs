@@ -227,8 +227,8 @@ namespace EvdaZa.Controls
 
             if (clipping is not null)
             {
-                var clippingTopLeft = clipping.PointToScreen(new Point(0, 0));
-                var clippingYX = clipping.PointToScreen(new Point(clipping.ActualWidth, clipping.ActualHeight));
+                var clippingTopLeft = NativeMethods.ConvertPixelToDIU(clipping.PointToScreen(new Point(0, 0)));
+                var clippingYX = NativeMethods.ConvertPixelToDIU(clipping.PointToScreen(new Point(clipping.ActualWidth, clipping.ActualHeight)));
 
                 // Min is applied before Max, so the left or top bound wins when the window is
                 // larger than the clipping area. With a clip from 0 to 800 and a width of 300, a
