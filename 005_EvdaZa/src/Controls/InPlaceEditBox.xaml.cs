@@ -201,6 +201,10 @@ namespace EvdaZa.Controls
         /// </summary>
         private FrameworkElement focusableParent;
         private DateTime parentGotFocusTime = DateTime.MinValue;
+        /// <summary>
+        /// Window whose preview handlers were added when editing started; null when not editing.
+        /// </summary>
+        private Window editingWindow;
         private void self_Loaded(object sender, RoutedEventArgs e)
         {
             // TryFindAncestor is given a predicate so non-focusable wrappers between this control
@@ -320,6 +324,7 @@ namespace EvdaZa.Controls
                 {
                     parentWindow.PreviewMouseLeftButtonDown += Window_PreviewMouseLeftButtonDown;
                     parentWindow.PreviewMouseWheel += Window_PreviewMouseWheel;
+                    editingWindow = parentWindow;
                 }
 
                 PreviewMouseDoubleClick += self_PreviewMouseDoubleClick;
@@ -346,7 +351,8 @@ namespace EvdaZa.Controls
 
                 // Removes exactly the handlers added on entry so each edit leaves no subscriptions
                 // behind on the window.
-                Window parentWindow = Window.GetWindow(this);
+                Window parentWindow = editingWindow ?? Window.GetWindow(this);
+                editingWindow = null;
                 if (parentWindow != null)
                 {
                     parentWindow.PreviewMouseLeftButtonDown -= Window_PreviewMouseLeftButtonDown;
@@ -382,9 +388,9 @@ namespace EvdaZa.Controls
         }
         /// <summary>
         /// Runs only when AllowInvalidFileNameChar is false. For each change that added characters,
-        /// if the whole text now contains any character from Path.GetInvalidFileNameChars, the
+        /// if the added text contains any character from Path.GetInvalidFileNameChars, the
         /// added range is removed and the caret placed at its start. Example: the text is "ab" and
-        /// "*" is typed at offset 2; the text "ab*" contains an invalid character, so the range
+        /// "*" is typed at offset 2; the added "*" is an invalid character, so the range
         /// offset 2, length 1 is removed, giving "ab" with the caret at 2.
         /// </summary>
         private void textBox_TextChanged(object sender, TextChangedEventArgs e)
@@ -399,10 +405,10 @@ namespace EvdaZa.Controls
                 {
                     if (change.AddedLength > 0)
                     {
-                        if (Path.GetInvalidFileNameChars().Any(item => textBox.Text.Contains(item)))
+                        if (textBox.Text != Text && Path.GetInvalidFileNameChars().Any(item => textBox.Text.Substring(change.Offset, change.AddedLength).Contains(item)))
                         {
-                            textBox.Text = textBox.Text.Remove(change.Offset, change.AddedLength);
-                            textBox.Select(change.Offset, 0);
+                            textBox.Select(change.Offset, change.AddedLength);
+                            textBox.SelectedText = string.Empty;
                         }
                     }
                 }
