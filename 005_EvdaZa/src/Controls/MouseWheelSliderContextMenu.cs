@@ -98,19 +98,18 @@ namespace EvdaZa.Controls
 
             if (WheelControlledSlider.IsVisible)
             {
-                // Step is 6 times the range divided by the wheel delta; for a 0 to 100 slider, a
-                // delta of 120 gives +5 and -120 gives -5.
+                // Step is 6 times the range divided by one notch's delta, scaled by the wheel delta
+                // in notches; for a 0 to 100 slider, a delta of 120 gives +5 and -120 gives -5.
                 double sliderRange = WheelControlledSlider.Maximum - WheelControlledSlider.Minimum;
                 double delta = e.Delta;
 
-                // Any delta with magnitude below one becomes +1, avoiding division by zero; the
-                // resulting large step is cut back by the clamp that follows.
+                // Any delta with magnitude below one gives no step.
                 if (Math.Abs(delta) < 1)
                 {
-                    delta = 1;
+                    delta = 0;
                 }
 
-                double change = 6 * sliderRange / delta;
+                double change = 6 * sliderRange / Mouse.MouseWheelDeltaForOneLine * (delta / Mouse.MouseWheelDeltaForOneLine);
 
                 WheelControlledSlider.Value += change;
                 // Clamps into Minimum..Maximum and marks the event handled so the menu itself does
