@@ -840,7 +840,6 @@ namespace EvdaZa
         {
           this.IsDoingDrag = true;
           DragDrop.DoDragDrop(sender as DependencyObject, dataObject, effects);
-          this.IsDoingDrag = false;
         }
         catch (ArgumentException)
         {
@@ -852,6 +851,7 @@ namespace EvdaZa
           // before the DDT is complete
         }
 
+        this.IsDoingDrag = false;
         RemoveDraggedAdorner();
 
         StopScrollAnimation();
@@ -1012,6 +1012,10 @@ namespace EvdaZa
 
     void DropTarget_PreviewDragEnter(object sender, DragEventArgs e)
     {
+      if (targetItemsControl != null)
+        targetItemsControl.LayoutUpdated -= targetItemsControl_LayoutUpdated;
+      if (targetElement != null)
+        targetElement.LayoutUpdated -= targetElement_LayoutUpdated;
       targetElement = (FrameworkElement)sender;
       targetItemsControl = sender as ItemsControl;
 
@@ -1117,7 +1121,7 @@ namespace EvdaZa
         Vector velocity = insertionProcessor.PrepareAutoScrolling(e, targetElement, targetType);
         SetScrollVelocity(velocity, e);
 
-        insertionProcessor.UpdateAdornerPosition(canDrop != 2); 
+        insertionProcessor.UpdateAdornerPosition(canDrop != 2 && canDrop != 10002); 
 
         if (!isApplicationLocalDragDrop)
         {
@@ -1508,6 +1512,8 @@ namespace EvdaZa
 
       // Calculate the animaton
       // Search first parent element therevery scrollable
+      if (container == null)
+        return;
       scroller = VisualTreeHelper.GetParent(container);
       IScrollInfo scrollInfo = scroller as IScrollInfo;
       if (scrollInfo == null)
