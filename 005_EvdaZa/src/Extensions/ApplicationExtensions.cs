@@ -84,7 +84,7 @@ namespace EvdaZa.Extensions
 					  !NativeMethods.IsWindowEnabled(activeWindowHandle))
 				{
 					var ownerWindowHandle = NativeMethods.GetWindow(activeWindowHandle, GW_ENABLEDPOPUP);
-					if(IntPtr.Zero == ownerWindowHandle)
+					if(IntPtr.Zero == ownerWindowHandle || activeWindowHandle == ownerWindowHandle)
 					{
 						break;
 					}
