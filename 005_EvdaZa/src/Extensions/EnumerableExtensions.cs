@@ -18,7 +18,7 @@ namespace EvdaZa.Extensions
 			{
 				return iList.IndexOf(item);
 			}
-			return items.FindIndex(i => i.Equals(item));
+			return items.FindIndex(i => EqualityComparer<T>.Default.Equals(i, item));
 		}
 		#endregion IndexOf
 
