@@ -18,7 +18,7 @@ namespace EvdaZa.Extensions
 			}
 			else
 			{
-				return fileInfo.Directory.FullName == self.FullName;
+				return string.Equals(fileInfo.Directory.FullName.TrimEnd(Path.DirectorySeparatorChar), self.FullName.TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase);
 			}
 		}
 
