@@ -446,9 +446,14 @@ namespace ObvoRio.Controls
 				NativeMethods.EnableWindow(ownerHandle, false);
 
 				me.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-				me.ShowDialog();
-
-				NativeMethods.EnableWindow(ownerHandle, true);
+				try
+				{
+					me.ShowDialog();
+				}
+				finally
+				{
+					NativeMethods.EnableWindow(ownerHandle, true);
+				}
 			}
 
 			if (neverShowAgain != null)

@@ -57,8 +57,14 @@ namespace EvdaZa.Extensions
 					interopHelper.Owner = dialogHandle;
 					NativeMethods.SetParent(interopHelper.Handle, dialogHandle);
 					NativeMethods.EnableWindow(dialogHandle, false);
-					result = dialog.ShowDialog();
-					NativeMethods.EnableWindow(dialogHandle, true);
+					try
+					{
+						result = dialog.ShowDialog();
+					}
+					finally
+					{
+						NativeMethods.EnableWindow(dialogHandle, true);
+					}
 				}
 				else
 				{
