@@ -213,7 +213,7 @@ namespace EvdaZa.Helper
                     {
                         return;
                     }
-                    throw new InvalidOperationException("not blocked");
+                    MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace);
                 }
             }
         }
