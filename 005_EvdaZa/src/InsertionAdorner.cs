@@ -297,8 +297,8 @@ namespace EvdaZa
 		/// <param name="endPoint">Value <see cref="Point"/> that contains the end point.</param>
 		private void CalculateStartAndEndPoint(out Point startPoint, out Point endPoint)
 		{
-			// Both points start at (0,0); in the vertical first-half case only the Y values are
-			// set afterwards, so that line stays at X = 0.
+			// Both points start at (0,0); every branch below then sets both coordinates from the
+			// render size and the margins.
 			startPoint = new Point();
 			endPoint = new Point();
 
@@ -345,8 +345,8 @@ namespace EvdaZa
 				// We also need to deal with the adorned element margins.
 				startPoint.Y = -margin.Top;
 				// The vertical line runs from -margin.Top to height plus margin.Bottom; in the
-				// first half X keeps its initial 0, the element's left edge, and in the second
-				// half it moves to width plus the right margin.
+				// first half X moves to minus the left margin, and in the second half it moves to
+				// width plus the right margin.
 				endPoint.Y = height + margin.Bottom;
 
 				// Now we check if the gap will appear in the first half of the element or the
@@ -356,6 +356,12 @@ namespace EvdaZa
 					// We need to put the line at the right
 					startPoint.X = width + margin.Right;
 					endPoint.X = width + margin.Right;
+				}
+				else
+				{
+					// We need to put the line at the left
+					startPoint.X = -margin.Left;
+					endPoint.X = -margin.Left;
 				}
 			}
 		}
