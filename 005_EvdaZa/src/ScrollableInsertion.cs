@@ -176,6 +176,7 @@ namespace EvdaZa
             }
             else
             {
+                targetItemContainer = null;
                 FrameworkElement feElement = e.OriginalSource as FrameworkElement;
                 if (feElement != null)
                 {
@@ -217,7 +218,7 @@ namespace EvdaZa
                 }
                 else if (targetItemContainer is IGroupHost)
                 {
-                    Size size = VirtualizingGroupingItemsPanel.GetItemSize(targetItemsControl);
+                    Size size = targetItemsControl != null ? VirtualizingGroupingItemsPanel.GetItemSize(targetItemsControl) : Size.Empty;
                     if (!size.IsEmpty && size.Width != 0 && size.Height != 0)
                         sizeTmp = size;
                     else
