@@ -10,7 +10,9 @@ namespace EvdaZa.ShellLib
             IntPtr ppMalloc;
             ShellApi.SHGetMalloc(out ppMalloc);
 
-            return (IMalloc)Marshal.GetTypedObjectForIUnknown(ppMalloc, typeof(IMalloc));
+            IMalloc malloc = (IMalloc)Marshal.GetTypedObjectForIUnknown(ppMalloc, typeof(IMalloc));
+            Marshal.Release(ppMalloc);
+            return malloc;
         }
 
         public static IShellFolder GetDesktopFolder()
@@ -18,7 +20,9 @@ namespace EvdaZa.ShellLib
             IntPtr ppshf;
             ShellApi.SHGetDesktopFolder(out ppshf);
 
-            return (IShellFolder)Marshal.GetTypedObjectForIUnknown(ppshf, typeof(IShellFolder));
+            IShellFolder shellFolder = (IShellFolder)Marshal.GetTypedObjectForIUnknown(ppshf, typeof(IShellFolder));
+            Marshal.Release(ppshf);
+            return shellFolder;
         }
 
     }
