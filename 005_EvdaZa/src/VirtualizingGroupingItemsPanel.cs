@@ -417,7 +417,9 @@ namespace EvdaZa
             {
                 gg.RemoveAll();
             }
-            RemoveInternalChildRange(0, int.MaxValue);
+            RemoveInternalChildRange(0, InternalChildren.Count);
+            _realizedChildren?.Clear();
+            lastMeasureConstraints = default(MeasureConstraints);
         }
 
         #endregion
@@ -569,7 +571,9 @@ namespace EvdaZa
                                 }
 
                                 // Measure the child
-                                child.Measure(ItemSize);
+                                Size measureSize = ItemSize;
+                                if (measureSize.Width.IsInfinityOrNaN()) measureSize.Width = availableSize.Width;
+                                child.Measure(measureSize);
 
                                 realChildIndex++;
                             }
@@ -594,14 +598,14 @@ namespace EvdaZa
             {
                 if (e.OldValue is IVirtualizingAware r)
                 {
-                    r.RenderingStopped(this);
+                    r.RenderingStopped((FrameworkElement)sender);
                 }
             }
             if (e.NewValue != null)
             {
                 if (e.NewValue is IVirtualizingAware r)
                 {
-                    r.RenderingStarted(this);
+                    r.RenderingStarted((FrameworkElement)sender);
                 }
             }
         }
