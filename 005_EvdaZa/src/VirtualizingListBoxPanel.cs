@@ -294,6 +294,9 @@ namespace EvdaZa
 				this.isTextSearchEnabled = this.ItemsOwner.IsTextSearchEnabled;
 			this.ItemsOwner.IsTextSearchEnabled = false;
 
+			this.scrollStoryboard.Completed -= this.scrollStoryboard_Completed;
+			this.scrollStoryboard.Completed += this.scrollStoryboard_Completed;
+
 			this.ItemsOwner.GotKeyboardFocus += ItemsOwner_GotKeyboardFocus;
 			this.ItemsOwner.PreviewMouseDown += ItemsOwner_PreviewMouseDown;
 			this.ItemsOwner.PreviewKeyDown += ItemsOwner_PreviewKeyDown;
@@ -351,7 +354,7 @@ namespace EvdaZa
 				generator.RemoveAll();
 			else
 				Trace.TraceWarning("null ItemContainerGenerator when unloading VirtualizingListBoxPanel");
-			RemoveInternalChildRange(0, int.MaxValue);
+			RemoveInternalChildRange(0, InternalChildren.Count);
 		} // OnUnloaded
 
 		private void BringIndexToTopView(int index)
@@ -374,7 +377,7 @@ namespace EvdaZa
 			}
 			else if (ItemsOwner.SelectedItems.Count == 1)
 			{
-				FocusedItemIndex = ItemsOwner.ItemsSource.Cast<object>().IndexOf(ItemsOwner.SelectedItem);
+				FocusedItemIndex = ItemsOwner.Items.IndexOf(ItemsOwner.SelectedItem);
 				BringIndexIntoView(FocusedItemIndex);
 			}
 		}
@@ -498,7 +501,8 @@ namespace EvdaZa
 			if (e == null)
 				throw new ArgumentNullException(nameof(e));
 
-			e.Handled = true;
+			if (e.NewFocus == this)
+				e.Handled = true;
 		}
 
 		private void ItemsOwner_IsKeyboardFocusWithinChanged(object sender, DependencyPropertyChangedEventArgs e)
