@@ -98,7 +98,7 @@ namespace EvdaZa
                 var item = e.OldValue as IVirtualizingAware;
                 if (item != null)
                 {
-                    item.RenderingStopped(this);
+                    item.RenderingStopped((FrameworkElement)sender);
                 }
             }
             if (e.NewValue != null)
@@ -106,7 +106,7 @@ namespace EvdaZa
                 var item = e.NewValue as IVirtualizingAware;
                 if (item != null)
                 {
-                    item.RenderingStarted(this);
+                    item.RenderingStarted((FrameworkElement)sender);
                 }
             }
         }
