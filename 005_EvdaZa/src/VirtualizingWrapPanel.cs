@@ -309,6 +309,7 @@ namespace EvdaZa
         {
             IItemContainerGenerator generator = this.ItemContainerGenerator;
             int itemsPerRow = this.CalculateItemsPerRow(finalSize.Width);
+            int itemsPerColumn = this.CalculateItemsPerColumn(finalSize.Height);
             Size itemSize = new Size(ItemWidth, ItemHeight);
 
             for (int i = 0; i < this.InternalChildren.Count; i++)
@@ -316,8 +317,8 @@ namespace EvdaZa
                 UIElement child = this.InternalChildren[i];
 
                 int itemIndex = generator.IndexFromGeneratorPosition(new GeneratorPosition(i, 0));
-                int row = itemIndex / itemsPerRow;
-                int column = itemIndex % itemsPerRow;
+                int row = CanHorizontallyScroll ? itemIndex % itemsPerColumn : itemIndex / itemsPerRow;
+                int column = CanHorizontallyScroll ? itemIndex / itemsPerColumn : itemIndex % itemsPerRow;
 
                 child.Arrange(new Rect(column * itemSize.Width - AnimatedHorizontalOffset, row * itemSize.Height - AnimatedVerticalOffset, itemSize.Width, itemSize.Height));
             }
@@ -409,13 +410,13 @@ namespace EvdaZa
             switch (key)
             {
                 case Key.Left:
-                    return focusedIndex - 1;
+                    return Math.Max(0, focusedIndex - 1);
                 case Key.Right:
-                    return focusedIndex + 1;
+                    return Math.Min(ItemsOwner.Items.Count - 1, focusedIndex + 1);
                 case Key.Up:
-                    return focusedIndex - itemsPerRow;
+                    return focusedIndex >= itemsPerRow ? focusedIndex - itemsPerRow : Math.Max(0, focusedIndex);
                 case Key.Down:
-                    return focusedIndex + itemsPerRow;
+                    return Math.Min(ItemsOwner.Items.Count - 1, focusedIndex + itemsPerRow);
                 case Key.PageUp:
                     if (focusedIndex >= itemsPerRow * itemsPerColumn)
                         return focusedIndex - itemsPerRow * itemsPerColumn;
@@ -447,7 +448,7 @@ namespace EvdaZa
                 case NotifyCollectionChangedAction.Remove:
                 case NotifyCollectionChangedAction.Replace:
                 case NotifyCollectionChangedAction.Move:
-                    if (args.Position.Index >= 0)
+                    if (args.Position.Index >= 0 && this._realizedChildren != null)
                     {
                         this._realizedChildren.RemoveRange(args.Position.Index, args.ItemUICount);
                     }
@@ -462,13 +463,13 @@ namespace EvdaZa
             {
                 var virtualizing = e.OldValue as IVirtualizingAware;
                 if (virtualizing != null)
-                    virtualizing.RenderingStopped(this);
+                    virtualizing.RenderingStopped((FrameworkElement)sender);
             }
             if (e.NewValue != null)
             {
                 var virtualizing = e.NewValue as IVirtualizingAware;
                 if (virtualizing != null)
-                    virtualizing.RenderingStarted(this);
+                    virtualizing.RenderingStarted((FrameworkElement)sender);
             }
         }
 
@@ -635,7 +636,6 @@ namespace EvdaZa
                 {
                     // This child was removed and hasn't shown up in the realized children again yet
                     RemoveInternalChildRange(i, 1);
-                    _realizedChildren.RemoveRange(i, 1);
                     i--;
                 }
             }
