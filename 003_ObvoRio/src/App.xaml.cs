@@ -586,14 +586,14 @@ namespace ObvoRio
         [HandleProcessCorruptedStateExceptions, SecurityCritical]
         private void Application_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            Locator.Logger.WriteLine(e.ToString());
+            Locator.Logger.WriteLine(e.Exception.ToString());
             e.Handled = false;
         }
 
         [HandleProcessCorruptedStateExceptions, SecurityCritical]
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Locator.Logger.WriteLine(e.ToString());
+            Locator.Logger.WriteLine(e.ExceptionObject.ToString());
         }
 
         protected override void OnStartupFailed(FrameworkException ex)

@@ -205,7 +205,7 @@ namespace ObvoRio
 
         private static void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            MHStackTrace.Instance.TraceMessage(e.ToString());
+            MHStackTrace.Instance.TraceMessage(e.Exception.ToString());
             e.Handled = true;
         }
     }
