@@ -53,8 +53,11 @@ namespace ObvoRio.Tests
         {
             Assert.Throws<FrameworkException>(() => new CommonLocations(new Policy("2021", "Ellemex2021Suite", "63")));
             Assert.Throws<FrameworkException>(() => new CommonLocations(new Policy("2020", "Ellemex2020Suite", "9999")));
-            var locations = new CommonLocations(new Policy("2020", "Ellemex2020Suite", "63"));
+            var policy = new Policy("2020", "Ellemex2020Suite", "63");
+            var locations = new CommonLocations(policy);
             Assert.Throws<FrameworkException>(() => locations.ReadSettings(null));
+            policy.Set("2021", "Ellemex2021Suite", "63"); // a change to an unknown generation clears the settings
+            Assert.Null(locations.ApplicationName);
         }
     }
 }

@@ -126,6 +126,7 @@ namespace ObvoRio.Tests
             Assert.True(root.ContainsPath(nested, true));
             Assert.False(root.ContainsPath(nested, false));
             Assert.True(root.ContainsPath(Path.Combine(root.FullName, "a.vob"), false));
+            Assert.True(new DirectoryInfo(root.FullName + Path.DirectorySeparatorChar).ContainsPath(Path.Combine(root.FullName, "a.vob"), false));
             Assert.False(root.ContainsPath(root.FullName + "x" + Path.DirectorySeparatorChar + "a.vob", true));
         }
 

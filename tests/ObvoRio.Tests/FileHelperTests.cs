@@ -12,6 +12,7 @@ namespace ObvoRio.Tests
         public void PathsAreNormalisedAndCompared()
         {
             Assert.Equal(@"C:\VIDEO\TS", FileHelper.NormalizePath("c:/Video//TS/"));
+            Assert.Equal(@"\\SERVER\SHARE\DIR", FileHelper.NormalizePath("//server/share/dir"));
             string sep = Path.DirectorySeparatorChar.ToString();
             Assert.Equal(string.Join(sep, "c:", "Video", "VTS"), FileHelper.NormalizePathNoToUpper("c:/Video/./TS/../VTS"));
             Assert.True(FileHelper.ArePathsEqual("C:/Video/TS", @"c:\video\ts\"));
@@ -57,6 +58,10 @@ namespace ObvoRio.Tests
                 var newest = new HashSet<string>();
                 FileHelper.FindFiles(newest, dir, FileHelper.Glob2Regex("*.txt"), FileHelper.FindFilesFlags.OnlyNewest);
                 Assert.Equal(new[] { newer }, newest);
+                var both = new HashSet<string>();
+                FileHelper.FindFiles(both, Path.Combine(dir, "b"), FileHelper.Glob2Regex("*.txt"), FileHelper.FindFilesFlags.None);
+                FileHelper.FindFiles(both, Path.Combine(dir, "a"), FileHelper.Glob2Regex("*.txt"), FileHelper.FindFilesFlags.None);
+                Assert.Equal(new[] { older, newer }, new SortedSet<string>(both));
                 var inB = new HashSet<string>();
                 FileHelper.FindFiles(inB, dir, FileHelper.Glob2Regex("**/b/*.{txt,dat}"), FileHelper.FindFilesFlags.MatchFullPath);
                 Assert.Equal(new[] { newer, other }, new SortedSet<string>(inB));

@@ -242,12 +242,21 @@ namespace ObvoRio.Tests
         }
 
         [Fact]
-        public void TitlesSortByNameIgnoringCase()
+        public void TitlesSortByNameIgnoringCaseAndEqualWithTheSameChapters()
         {
             var titles = new[] { new TitleInfo { TitleName = "b" }, new TitleInfo { TitleName = "A" } };
             Array.Sort(titles);
             Assert.Equal("A", titles[0].TitleName);
             Assert.True(new TitleInfo { TitleName = "title" } == new TitleInfo { TitleName = "TITLE" });
+
+            // DiscPlayer.Titles keeps the old titles only when they equal the new ones.
+            var one = new TitleInfo { TitleName = "Title 1" };
+            var other = new TitleInfo { TitleName = "Title 1" };
+            one.ReplaceChapters(new List<string> { "Chapter 1" });
+            other.ReplaceChapters(new List<string> { "Chapter 1", "Chapter 2" });
+            Assert.False(one.Equals(other));
+            other.ReplaceChapters(new List<string> { "Chapter 1" });
+            Assert.True(new HashSet<TitleInfo> { one }.Contains(other));
         }
 
         [Fact]

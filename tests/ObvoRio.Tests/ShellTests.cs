@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -51,12 +52,15 @@ namespace ObvoRio.Tests
         public void UpgradeMovesTheSettingsOfAnOldUserConfig()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".user.config");
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
                 new XDocument(new XElement("configuration", new XElement("userSettings", new XElement("ObvoRio.Properties.Settings",
                     new XElement("setting", new XAttribute("name", "Volume"), new XElement("value", "0.25")),
                     new XElement("setting", new XAttribute("name", "GAClientId"), new XElement("value", "old-client")))))).Save(path);
 
+                // Stored values are invariant: a comma-decimal culture reads them alike.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 UserConfigValidation.UserConfigValidation.WriteSettings(UserConfigValidation.UserConfigValidation.ReadSettings(path));
 
                 Assert.Equal("old-client", Settings.Default.GAClientId);
@@ -64,6 +68,7 @@ namespace ObvoRio.Tests
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 File.Delete(path);
             }
         }
@@ -139,6 +144,21 @@ namespace ObvoRio.Tests
             Assert.NotNull(importing.Part);
 
             CompositionHelper.Default.SatisfyImports(new ExportedPart()); // a part with exports of its own takes the object overload
+        }
+
+        private class ChunkedStream : MemoryStream
+        {
+            public ChunkedStream(byte[] data) : base(data) { }
+            public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 3)); }
+        }
+
+        [Fact]
+        public void PipeMessageIsReadWholeWhenItArrivesInChunks()
+        {
+            // What a second instance sends the first over the pipe (App.TryConnectDuplicate): a length, then the text.
+            var sent = new MemoryStream();
+            new StreamString(sent).WriteString(@"/play|D:\VIDEO_TS");
+            Assert.Equal(@"/play|D:\VIDEO_TS", new StreamString(new ChunkedStream(sent.ToArray())).ReadString());
         }
 
         [Fact]
