@@ -1,4 +1,4 @@
-// Stand-in for the local live-guide server that LorneDex.LiveGuide (001_LorneDex/src/EllemexGuide.cs)
+// Stand-in for the local live-guide server that LorneDex.LiveGuide (LorneDex/src/EllemexGuide.cs)
 // talks to on http://localhost:40918: /Assist opens a session and answers its id in a cookie,
 // /SendContext records the context, /Close ends the session, /GetStatus answers 200 for a session it opened.
 using System;

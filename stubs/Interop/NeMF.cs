@@ -1,4 +1,4 @@
-// Stand-in for NeMF, the file playback engine (a COM type library) that 003_ObvoRio/src/Playback/HDRPlaybackThread.cs
+// Stand-in for NeMF, the file playback engine (a COM type library) that ObvoRio/src/Playback/HDRPlaybackThread.cs
 // drives for every video file. No picture or sound: a state machine (Opened, Started, Paused, Stopped, Ended) reached
 // at once, a position clock scaled by the rate, seek clamped to the duration and Ended raised when the clock reaches
 // it. Duration and audio streams are read from the file with TagLibSharp; a file it cannot read lasts its length at

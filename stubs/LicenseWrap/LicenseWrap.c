@@ -1,4 +1,4 @@
-/* Stand-in for LicenseWrap.dll, the maker's native licence library that 003_ObvoRio/src/TorsaLia/EllemexLicenseWrap.cs
+/* Stand-in for LicenseWrap.dll, the maker's native licence library that ObvoRio/src/TorsaLia/EllemexLicenseWrap.cs
    calls. It always refuses: no application or limitation is licensed, no update is offered, no branding is set.
    The C# side marshals bool as a 4-byte BOOL and calls with the platform's default convention (stdcall on 32-bit Windows). */
 #ifdef _WIN32
