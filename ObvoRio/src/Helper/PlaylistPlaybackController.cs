@@ -374,13 +374,13 @@ namespace ObvoRio.Helper
                 return;//Next or Prev button  could be hit continuously. Prevent other Seeking operation when previous one is still processing.
 
             isSkipNext = true;
-            RepeatType = Helper.RepeatType.Off;//CR-14382: On file jump, repeat setting reset to Off
+            RepeatType = Helper.RepeatType.Off;// On file jump, repeat setting reset to Off
             MediaPlayer.Stop();//DVDPlayer sometimes will reset to LastPlayMode on Stop while playback, such as On file jump.
             // A thread cannot finish while joining itself, so this always waits the full second on
             // the calling thread before the skip.
-            Thread.CurrentThread.Join(1000);//CR-8622: Otherwise, the tray jummp from dragging the tray to play next video won't work due to timing issue.
+            Thread.CurrentThread.Join(1000);// Otherwise, the tray jummp from dragging the tray to play next video won't work due to timing issue.
             playlistController.Skip(1, playlistPlaybackWrapMode);  //1: FileSkip,
-            isSkipNext = false;//CR-842 DVD Player if you click main menu or skip back hole GUI is Frozen -> Be free to touch Next or Prev button while playback.
+            isSkipNext = false;// DVD Player if you click main menu or skip back hole GUI is Frozen -> Be free to touch Next or Prev button while playback.
         }
 
 
@@ -409,9 +409,9 @@ namespace ObvoRio.Helper
             isSkipPrevious = true;
 
 
-            RepeatType = Helper.RepeatType.Off;//CR-14382: On file jump, repeat setting reset to Off
+            RepeatType = Helper.RepeatType.Off;// On file jump, repeat setting reset to Off
             MediaPlayer.Stop();//DVDPlayer sometimes will reset to LastPlayMode on Stop while playback, such as On file jump.
-            Thread.CurrentThread.Join(1000);//CR-8622: Otherwise, the tray jummp from dragging the tray to play next video won't work due to timing issue.
+            Thread.CurrentThread.Join(1000);// Otherwise, the tray jummp from dragging the tray to play next video won't work due to timing issue.
             playlistController.Skip(-1, playlistPlaybackWrapMode);
             isSkipPrevious = false;//Next or Prev button  could be hit continuously. Prevent other Seeking operation when previous one is still processing.
         }
@@ -550,8 +550,8 @@ namespace ObvoRio.Helper
                 // the playlist again from inside a current-item change.
                 if (this.playlistController.ItemCount == 0 && this.MediaPlayerState != MediaPlayerState.WindowClosed)
                 {
-                    //CR-7958 If the item has been removed from playlist the playback should be stop.
-                    //CR-9217 win dvd player freeze until you close the player and reopen it. 
+                    // If the item has been removed from playlist the playback should be stop.
+                    // win dvd player freeze until you close the player and reopen it. 
                     //I found the problem, The playback issue raised by calling StopPlayback() OnItemFinished
                     //IsTerminated is set to true in the base.Stop() and base OnItemFinished will checkout IsTerinated and Skip the Stop() Calling
                     base.Stop();
@@ -575,7 +575,7 @@ namespace ObvoRio.Helper
                 // thread.
                 if (Properties.CommonSettings.Instance.IsAutoPlayNextFile && !this.IsTerminated && !this.IsInErrorState)
                 {
-                    Thread.CurrentThread.Join(1000);//CR-9822 The back to main menu while playing does not work.
+                    Thread.CurrentThread.Join(1000);// The back to main menu while playing does not work.
 
                     // When the last item in playlist has finished immediately continue with the next one.
                     if (!this.PlayNextItem())

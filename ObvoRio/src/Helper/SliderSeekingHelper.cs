@@ -87,11 +87,11 @@ namespace ObvoRio.Helper
         }
         /// <summary>
         /// This method is used for setting the playbacktiming
-        /// CR-10353 When the event was processing the time could not be properly 
+        /// When the event was processing the time could not be properly 
         /// refer to: http://stackoverflow.com/questions/4622201/can-i-get-the-track-object-from-sender-sendereventargs-here
         /// http://stackoverflow.com/questions/1706970/xaml-i-need-my-wpf-trackbar-to-stop-moving-when-i-release-it?lq=1
         /// [WorkAround for this issue] The custom logic has to be implemented on the event of MouseLeftButtonButtonUp - but when this event is raised, the thumb has already been moved. Therefore, use PreviewMouseLeftButtonUp and a test to determine whether the mouse pointer is over the thumb.
-        /// BUG 55600 : The timing does not appear to change correctly after having altered the media progress. But if the mouse was released in another place(outside of the slider range)
+        /// The timing does not appear to change correctly after having altered the media progress. But if the mouse was released in another place(outside of the slider range)
         /// it plays well. Hope in the future we can find a way to get the exact value for the slider when user finish dragging.
         /// </summary>
         /// <param name="sender"></param>
