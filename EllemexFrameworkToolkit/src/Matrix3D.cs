@@ -125,14 +125,12 @@ namespace Ellemex.Framework.Toolkit
 		/// <returns></returns>
 		public static Matrix3D RandomRotationMatrix()
 		{
-			System.Random rand = rng;
-			
 			double psi, theta, phi;
 			lock (rng)
 			{
-				psi = rand.NextDouble() * Math.PI * 2;
-				theta = rand.NextDouble() * Math.PI * 2;
-				phi = rand.NextDouble() * Math.PI * 2;
+				psi = rng.NextDouble() * Math.PI * 2;
+				theta = rng.NextDouble() * Math.PI * 2;
+				phi = rng.NextDouble() * Math.PI * 2;
 			}
 
 			return RotationMatrix(psi, theta, phi);
@@ -145,14 +143,12 @@ namespace Ellemex.Framework.Toolkit
 		/// <returns></returns>
 		public static Matrix3D RandomRotationMatrix2()
 		{
-			System.Random rand = rng;
-			
 			double psi, theta, phi;
 			lock (rng)
 			{
-				psi = rand.Next(4) * Math.PI / 2;
-				theta = rand.Next(4) * Math.PI / 2;
-				phi = rand.Next(4) * Math.PI / 2;
+				psi = rng.Next(4) * Math.PI / 2;
+				theta = rng.Next(4) * Math.PI / 2;
+				phi = rng.Next(4) * Math.PI / 2;
 			}
 
 			return RotationMatrix(psi, theta, phi);

@@ -755,7 +755,7 @@ namespace ObvoRio
                     mmi.ptMaxPosition.y = Math.Abs(currentScreen.WorkingArea.Top - currentScreen.Bounds.Top);
 
                     mmi.ptMaxSize.x -= diffValue;
-                    mmi.ptMaxSize.y -= mmi.ptMaxSize.y - primaryScreen.WorkingArea.Height;
+                    mmi.ptMaxSize.y = primaryScreen.WorkingArea.Height;
 
                 }
             }

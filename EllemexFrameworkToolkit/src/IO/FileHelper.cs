@@ -326,8 +326,6 @@ namespace Ellemex.Framework.Toolkit.IO
 #pragma warning restore CA2000 // Dispose objects before losing scope
                 if (str1.Length != str2.Length)
                 {
-                    str1.Close();
-                    str2.Close();
                     return false;
                 }
                 do
@@ -336,8 +334,6 @@ namespace Ellemex.Framework.Toolkit.IO
                     a2 = str2.ReadByte();
                 }
                 while (a1 == a2 && a1 != -1);
-                str1.Close();
-                str2.Close();
 
                 return a1 == a2;
             }

@@ -103,12 +103,6 @@ namespace EvdaZa.Controls
                 double sliderRange = WheelControlledSlider.Maximum - WheelControlledSlider.Minimum;
                 double delta = e.Delta;
 
-                // Any delta with magnitude below one gives no step.
-                if (Math.Abs(delta) < 1)
-                {
-                    delta = 0;
-                }
-
                 double change = 6 * sliderRange / Mouse.MouseWheelDeltaForOneLine * (delta / Mouse.MouseWheelDeltaForOneLine);
 
                 WheelControlledSlider.Value += change;
