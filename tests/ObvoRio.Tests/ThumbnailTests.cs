@@ -72,6 +72,44 @@ namespace ObvoRio.Tests
         }
 
         [Fact]
+        public void TwoThreadsReadingAtOnceEachGetTheirOwnThumbnail()
+        {
+            string first = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            string second = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            byte[] firstData = new byte[8192], secondData = new byte[8192];
+            for (int i = 0; i < firstData.Length; i++)
+            {
+                firstData[i] = 1;
+                secondData[i] = 2;
+            }
+
+            using (var provider = new ImageThumbnailProvider())
+            {
+                Assert.True(provider.AddThumbnailStream(first, new MemoryStream(firstData)));
+                Assert.True(provider.AddThumbnailStream(second, new MemoryStream(secondData)));
+
+                // Both take the shared read lock, as two thumbnail requests of the running program do.
+                int wrong = 0;
+                Func<string, byte[], ThreadStart> reader = (id, data) => () =>
+                {
+                    for (int i = 0; i < 2000; i++)
+                    {
+                        var stream = provider.GetThumbnailStream(id) as MemoryStream;
+                        if (stream == null || !System.Linq.Enumerable.SequenceEqual(stream.ToArray(), data))
+                            Interlocked.Increment(ref wrong);
+                    }
+                };
+                var threads = new[] { new Thread(reader(first, firstData)), new Thread(reader(second, secondData)) };
+                foreach (var thread in threads)
+                    thread.Start();
+                foreach (var thread in threads)
+                    thread.Join();
+
+                Assert.Equal(0, wrong);
+            }
+        }
+
+        [Fact]
         public void ThreadHoldingReadLocksCanTakeTheWriteLock()
         {
             using (var rwlock = new NamedMultiReaderSingleWriter("ThumbnailTests-" + Guid.NewGuid().ToString("N"), false))

@@ -547,10 +547,14 @@ namespace Ellemex.DVDPlayerManager
 
                     try
                     {
-                        s.Seek(entry.Position, SeekOrigin.Begin);
-                        byte[] temp = new byte[entry.Usage];
-                        s.Read(temp, 0, entry.Usage);
-                        return temp;
+                        // Readers share the read lock, so each seek and read of the one stream is kept together.
+                        lock (s)
+                        {
+                            s.Seek(entry.Position, SeekOrigin.Begin);
+                            byte[] temp = new byte[entry.Usage];
+                            s.Read(temp, 0, entry.Usage);
+                            return temp;
+                        }
                     }
                     catch (Exception ex)
                     {
