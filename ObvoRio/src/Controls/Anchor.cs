@@ -103,6 +103,10 @@ namespace ObvoRio.Controls
 		protected Anchor()
 		{
 			Focusable = false;
+			// Each control gets lists of its own, so adding points to one leaves the shared defaults alone.
+			SetCurrentValue(AnchorPointsProperty, new List<AnchorPoint>() { AnchorPoint.Center });
+			SetCurrentValue(AnchoredPointsProperty, new List<AnchoredPoint>() { AnchoredPoint.Center });
+			SetCurrentValue(AnchorPointFallbackProperty, new List<AnchorPoint>());
 			Loaded += self_Loaded;
 			Unloaded += self_Unloaded;
 		}
@@ -174,7 +178,7 @@ namespace ObvoRio.Controls
 						AnchorPoint tryThisAnchorPoint = AnchorPointFallbacks.ElementAt(idx);
 
 						AnchoredPoint tryThisAnchoredPoint;
-						if (useFirstAnchoredPoint)
+						if (useFirstAnchoredPoint || !AnchorPoints.Contains(tryThisAnchorPoint))
 						{
 							tryThisAnchoredPoint = AnchoredPoints.First();
 						}
@@ -208,7 +212,7 @@ namespace ObvoRio.Controls
 		{
 			if (e.Property == UIElement.VisibilityProperty)
 			{
-				var newForceOffScreenValue = ((Visibility)e.NewValue != Visibility.Visible) || ((Visibility)e.NewValue == Visibility.Visible && this.child.ActualHeight < 3);
+				var newForceOffScreenValue = ((Visibility)e.NewValue != Visibility.Visible) || ((Visibility)e.NewValue == Visibility.Visible && (this.child == null || this.child.ActualHeight < 3));
 
 				if (ForceOffScreen != newForceOffScreenValue)
 				{
