@@ -204,10 +204,14 @@ namespace EvdaZa.Controls
             // Left = 490.
             switch (hostingControl.ArrowPlacement)
             {
+                // With no arrow, or one on a side, the balloon is placed as for the top corner on that side.
+                default:
+                case BalloonTipArrowPlacement.Left:
                 case BalloonTipArrowPlacement.TopLeft:
                     arrowPointToTop = arrowTipDIP.Y - hostingControl.VerticalOffset;
                     arrowPointToLeft = arrowTipDIP.X - hostingControl.HorizontalArrowOffset + hostingControl.HorizontalOffset;
                     break;
+                case BalloonTipArrowPlacement.Right:
                 case BalloonTipArrowPlacement.TopRight:
                     arrowPointToTop = arrowTipDIP.Y - hostingControl.VerticalOffset;
                     arrowPointToLeft = arrowTipDIP.X - ActualWidth - hostingControl.HorizontalArrowOffset + hostingControl.HorizontalOffset;

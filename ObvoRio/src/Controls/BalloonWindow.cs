@@ -209,10 +209,14 @@ namespace ObvoRio.Controls
             double top = 0;
             switch (this.hostingControl.ArrowPlacement)
             {
+                // With no arrow, or one on a side, the balloon is placed as for the top corner on that side.
+                default:
+                case BalloonTipArrowPlacement.Left:
                 case BalloonTipArrowPlacement.TopLeft:
                     top = hostingPixelPoint.Y - this.hostingControl.VerticalOffset;
                     left = hostingPixelPoint.X - this.hostingControl.HorizontalArrowOffset + this.hostingControl.HorizontalOffset;
                     break;
+                case BalloonTipArrowPlacement.Right:
                 case BalloonTipArrowPlacement.TopRight:
                     top = hostingPixelPoint.Y - this.hostingControl.VerticalOffset;
                     left = hostingPixelPoint.X - this.ActualWidth - this.hostingControl.HorizontalArrowOffset + this.hostingControl.HorizontalOffset;
