@@ -56,7 +56,7 @@ namespace ObvoRio.Dialogs
 			return ProcessInternal<T>(Application.Current.FindActiveWindow(), func, true, delay, text, allowTransparencyOnXP);
 		}
 
-		public static T Process<T>(Func<T, BusyDialog> func)
+		public static T Process<T>(Func<BusyDialog, T> func)
 		{
 			return Process<T>(Application.Current.FindActiveWindow(), func);
 		}
@@ -66,7 +66,7 @@ namespace ObvoRio.Dialogs
 			return ProcessInternal<T>(owner, func, true);
 		}
 
-		public static T Process<T>(Window owner, Func<T, BusyDialog> func)
+		public static T Process<T>(Window owner, Func<BusyDialog, T> func)
 		{
 			return ProcessInternal<T>(owner, func, false);
 		}
