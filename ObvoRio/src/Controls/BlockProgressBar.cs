@@ -107,6 +107,10 @@ namespace ObvoRio.Controls
                     this.moveTimer.Stop();
                     this.moveTimer.Start();
                 }
+                else if (this.moveTimer != null)
+                {
+                    this.moveTimer.Start();
+                }
             }
         }
 
